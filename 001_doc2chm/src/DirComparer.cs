@@ -1,0 +1,31 @@
+namespace doc2chm
+{
+    using System;
+    using System.Collections;
+    using System.IO;
+
+    public class DirComparer : IComparer
+    {
+        /// <summary>Reverse sorts by level in hierarchy</summary>
+        /// <param name="x">Object to compare</param>
+        /// <param name="y">Object to compare with</param>
+        int IComparer.Compare(object x, object y)
+        {
+            string Directory1 = x.ToString();
+            string Directory2 = y.ToString();
+            int Admit1;
+            int Admit2;
+
+            // Empty entries are dropped, so leading, trailing or doubled separators do not change
+            // the depth.
+            Admit1 = Directory1.Split(
+                new char[] { Path.DirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries).Length;
+            Admit2 = Directory2.Split(
+                new char[] { Path.DirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries).Length;
+
+            // Negating the comparison puts deeper paths first, so a child folder sorts ahead of
+            // its parent, e.g. depth 3 before depth 2.
+            return (-Admit1.CompareTo(Admit2));
+        }
+    }
+}
