@@ -9,6 +9,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Xml.XPath;
 using Microsoft.Win32;
+using Squirrel;
 
 namespace doc2chm
 {
