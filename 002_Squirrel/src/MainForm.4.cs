@@ -17,7 +17,7 @@ using NetSpell.SpellChecker;
 
 namespace Squirrel
 {
-	[PermissionSet(SecurityAction.Demand, Name = "FullTrust"), ComVisibleAttribute(true)]
+	[PermissionSet(SecurityAction.Demand, Name = "FullTrust")]
 	public partial class MainForm : System.Windows.Forms.Form
 	{
 

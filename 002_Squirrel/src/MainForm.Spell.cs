@@ -16,7 +16,6 @@ using NetSpell.SpellChecker.Dictionary;
 using Squirrel.Properties;
 
 namespace Squirrel {
-    [ComVisible(true)]
     [PermissionSet(SecurityAction.Demand, Name = "FullTrust")]
     public partial class MainForm : Form {
         private Spelling SpellingObj;
@@ -24,8 +23,6 @@ namespace Squirrel {
         private Timer spellCheckTimer;
         private Boolean waitingSpellTimer;
         private IHighlightRenderingServices ihrService;
-        private ArrayList misspelledWords;
-        private ArrayList segments;
 
         private void initSpelling() {
             WordDictionaryObj = getNewDictionary();

@@ -1,0 +1,37 @@
+using System.Collections;
+
+namespace Squirrel
+{
+    /// <summary>
+    /// Tag of a menu tree node: the node's file, relative to the documentation folder, and the
+    /// files that link to it.
+    /// </summary>
+    public class MyNodeTag
+    {
+        public string NodeFile = "";
+        public ArrayList NodeRefferers = new ArrayList();
+
+        public MyNodeTag()
+        {
+        }
+
+        public MyNodeTag(string file)
+        {
+            NodeFile = file;
+        }
+
+        public int RefCount
+        {
+            get { return NodeRefferers.Count; }
+        }
+
+        /// <summary>
+        /// A referring file is recorded once.
+        /// </summary>
+        public void AddRef(string file)
+        {
+            if (!NodeRefferers.Contains(file))
+                NodeRefferers.Add(file);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Squirrel
+{
+    /// <summary>
+    /// What a template file is for, as XmlUtils.GetTemplateType reads it.
+    /// </summary>
+    public enum TemplateDataType
+    {
+        Unknown,
+        Wrong,
+        FilesTemplate,
+        MenuTemplate,
+        HtmlContainer
+    }
+}
