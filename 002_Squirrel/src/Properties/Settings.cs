@@ -17,6 +17,17 @@ namespace Squirrel.Properties
             get { return defaultInstance; }
         }
 
+        /// <summary>
+        /// Mono's settings provider writes a setting still at its default as empty, which reads
+        /// back as "" for text; so every setting is set to its own value before saving.
+        /// </summary>
+        public override void Save()
+        {
+            foreach (SettingsProperty property in Properties)
+                this[property.Name] = this[property.Name];
+            base.Save();
+        }
+
         [UserScopedSetting()]
         [DefaultSettingValue("")]
         public string DocFolder
