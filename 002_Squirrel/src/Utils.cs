@@ -385,9 +385,9 @@ namespace Squirrel {
         relPath = relPath.Substring(2);
       }
 
-      string destPath = Path.GetDirectoryName(baseFileAbsPath);
+      string destPath = Path.GetDirectoryName(baseFileAbsPath).Replace('/', '\\');
       string destFileName = Path.GetFileName(baseFileAbsPath);
-      string relFolder = Path.GetDirectoryName(relPath);
+      string relFolder = Path.GetDirectoryName(relPath).Replace('/', '\\');
       string relFileName = Path.GetFileName(relPath);
       int n;
       while (relFolder.StartsWith("..")) {
