@@ -17,7 +17,7 @@ namespace Squirrel
         {
             this.listBoxTemplateNames = new System.Windows.Forms.ListBox();
             this.labelListCaption = new System.Windows.Forms.Label();
-            this.webBrowser1 = new System.Windows.Forms.WebBrowser();
+            this.webBrowser1 = new WebBrowser();
             this.labelPreviewCaption = new System.Windows.Forms.Label();
             this.buttonAdd = new System.Windows.Forms.Button();
             this.buttonEdit = new System.Windows.Forms.Button();
@@ -152,7 +152,7 @@ namespace Squirrel
 
         private System.Windows.Forms.ListBox listBoxTemplateNames;
         private System.Windows.Forms.Label labelListCaption;
-        private System.Windows.Forms.WebBrowser webBrowser1;
+        private WebBrowser webBrowser1;
         private System.Windows.Forms.Label labelPreviewCaption;
         private System.Windows.Forms.Button buttonAdd;
         private System.Windows.Forms.Button buttonEdit;
