@@ -125,7 +125,7 @@ namespace Squirrel
 				string refFile = tag.NodeRefferers[j].ToString();
 
 				string nodeFilePath = Properties.Settings.Default.DocFolder + "\\" + refFile;
-				refFile = Utils.MakeRelPath(Path.GetDirectoryName(nodeFilePath), Properties.Settings.Default.DocFolder + "\\" + tag.NodeFile);
+				refFile = Utils.MakeRelPath(Path.GetDirectoryName(nodeFilePath).Replace('/', '\\'), (Properties.Settings.Default.DocFolder + "\\" + tag.NodeFile).Replace('/', '\\'));
 
 				bool refHas = FileHasLink(nodeFilePath, refFile);
 				if (!refHas)
@@ -182,7 +182,7 @@ namespace Squirrel
 			}
 			MyNodeTag currTag = menuTreeView.SelectedNode.Tag as MyNodeTag;
 			string whichFile = Utils.GetAbsPath(Properties.Settings.Default.DocFolder + "\\" + currTag.NodeFile, nodeFileRelPath);
-			whichFile = whichFile.Replace(Properties.Settings.Default.DocFolder + "\\", "");
+			whichFile = whichFile.Replace(Properties.Settings.Default.DocFolder.Replace('/', '\\') + "\\", "");
 			TreeNode[] ns = findTreeNodesWithFileName(whichFile, this.menuTreeView.Nodes, true);
 			foreach (TreeNode node in ns)
 			{

@@ -388,40 +388,47 @@ namespace Squirrel
         }
 
         /// <summary>
-        /// Brings the editing commands in line with the caret: formatting items are checked where
-        /// the text has that format, a disabled command is greyed, the table cell, row and column
-        /// items show only in a table, and inside a child list, which is generated and read-only,
-        /// only commands that do not change the text stay enabled. The key filter learns the
-        /// child-list mode from here.
+        /// Brings the article toolbar and the editing menus in line with the caret: formatting
+        /// commands are checked where the text has that format, a disabled command is greyed, the
+        /// table cell, row and column commands work only in a table (their menu items show only
+        /// there), and inside a child list, which is generated and read-only, only commands that
+        /// do not change the text stay enabled. The key filter learns the child-list mode from here.
         /// </summary>
         private void refreshDhtmlToolbar()
         {
             bool bChildList = inputInChildList();
             msgFilter.IsChildlistMode = bChildList;
             bool bEdit = !bChildList;
-            setDhtmlItemsState(undoItem, mainMenuUndoItem, "Undo", true);
-            setDhtmlItemsState(redoItem, mainMenuRedoItem, "Redo", true);
-            setDhtmlItemsState(copyItem, mainMenuCopyItem, "Copy", true);
-            setDhtmlItemsState(cutItem, mainMenuCutItem, "Cut", bEdit);
-            setDhtmlItemsState(boldItem, mainMenuBoldItem, "Bold", bEdit);
-            setDhtmlItemsState(italicItem, mainMenuItalicItem, "Italic", bEdit);
-            setDhtmlItemsState(underlineItem, mainMenuUnderlineItem, "Underline", bEdit);
-            setDhtmlItemsState(alignLeftItem, mainMenuAlignLeftItem, "JustifyLeft", bEdit);
-            setDhtmlItemsState(alignCenterItem, mainMenuAlignCenterItem, "JustifyCenter", bEdit);
-            setDhtmlItemsState(alignRightItem, mainMenuAlignRightItem, "JustifyRight", bEdit);
-            setDhtmlItemsState(orderedListItem, mainMenuOrderedListItem, "InsertOrderedList", bEdit);
-            setDhtmlItemsState(unorderedListItem, mainMenuUnorderedListItem, "InsertUnorderedList", bEdit);
-            setDhtmlItemsState(indentItem, mainMenuIndentItem, "Indent", bEdit);
-            setDhtmlItemsState(outdentItem, mainMenuOutdentItem, "Outdent", bEdit);
-            pasteItem.Enabled = mainMenuPasteItem.Enabled = bEdit;
-            addImgItem.Enabled = mainMenuAddImgItem.Enabled = bEdit;
-            addLinkItem.Enabled = mainMenuAddLinkItem.Enabled = bEdit;
+            setDhtmlItemsState(toolStripButtonUndo, undoItem, mainMenuUndoItem, "Undo", true);
+            setDhtmlItemsState(toolStripButtonRedo, redoItem, mainMenuRedoItem, "Redo", true);
+            setDhtmlItemsState(toolStripButtonCopy, copyItem, mainMenuCopyItem, "Copy", true);
+            setDhtmlItemsState(toolStripButtonCut, cutItem, mainMenuCutItem, "Cut", bEdit);
+            setDhtmlItemsState(toolStripButtonBold, boldItem, mainMenuBoldItem, "Bold", bEdit);
+            setDhtmlItemsState(toolStripButtonItalic, italicItem, mainMenuItalicItem, "Italic", bEdit);
+            setDhtmlItemsState(toolStripButtonUnderline, underlineItem, mainMenuUnderlineItem, "Underline", bEdit);
+            setDhtmlItemsState(toolStripButtonAlignLeft, alignLeftItem, mainMenuAlignLeftItem, "JustifyLeft", bEdit);
+            setDhtmlItemsState(toolStripButtonAlignCenter, alignCenterItem, mainMenuAlignCenterItem, "JustifyCenter", bEdit);
+            setDhtmlItemsState(toolStripButtonAlignRight, alignRightItem, mainMenuAlignRightItem, "JustifyRight", bEdit);
+            setDhtmlItemsState(toolStripButtonOrderedList, orderedListItem, mainMenuOrderedListItem, "InsertOrderedList", bEdit);
+            setDhtmlItemsState(toolStripButtonUnorderedList, unorderedListItem, mainMenuUnorderedListItem, "InsertUnorderedList", bEdit);
+            setDhtmlItemsState(toolStripButtonIndent, indentItem, mainMenuIndentItem, "Indent", bEdit);
+            setDhtmlItemsState(toolStripButtonOutdent, outdentItem, mainMenuOutdentItem, "Outdent", bEdit);
+            toolStripButtonPaste.Enabled = pasteItem.Enabled = mainMenuPasteItem.Enabled = bEdit;
+            toolStripButtonAddImg.Enabled = addImgItem.Enabled = mainMenuAddImgItem.Enabled = bEdit;
+            toolStripButtonAddLink.Enabled = addLinkItem.Enabled = mainMenuAddLinkItem.Enabled = bEdit;
             toolStripButtonAddTable.Enabled = addTableItem.Enabled = mainMenuAddTableItem.Enabled = bEdit;
             toolStripButtonInsertChildrenList.Enabled = childListItem.Enabled = mainMenuChildListItem.Enabled = bEdit;
             IHTMLElement block = getH6orPParent(getCurHtmlElement());
-            codeSnipItem.Enabled = mainMenuCodeSnipItem.Enabled = bEdit;
-            codeSnipItem.Checked = mainMenuCodeSnipItem.Checked = block != null && block.tagName.ToLower() == "h6";
+            toolStripButtonCode.Enabled = codeSnipItem.Enabled = mainMenuCodeSnipItem.Enabled = bEdit;
+            toolStripButtonCode.Checked = codeSnipItem.Checked = mainMenuCodeSnipItem.Checked =
+                block != null && block.tagName.ToLower() == "h6";
             bool bInTable = bEdit && getCurTableCellElement() != null;
+            foreach (ToolStripItem item in new ToolStripItem[] { toolStripButtonAddCell, toolStripButtonAddRow, toolStripButtonAddColumn,
+                                                                 toolStripButtonDelCells, toolStripButtonDelRows, toolStripButtonDelColumns,
+                                                                 toolStripButtonSplitCell, toolStripButtonMergeCells })
+            {
+                item.Enabled = bInTable;
+            }
             foreach (ToolStripItem item in new ToolStripItem[] { addCellItem, addRowItem, addColItem, delCellsItem, delRowsItem,
                                                                  delColsItem, splitCellItem, mergeCellsItem,
                                                                  mainMenuAddCellItem, mainMenuAddRowItem, mainMenuAddColItem,
@@ -432,11 +439,12 @@ namespace Squirrel
             }
         }
 
-        private void setDhtmlItemsState(ToolStripMenuItem item, ToolStripMenuItem mainMenuItem, string sCommandId, bool bEdit)
+        private void setDhtmlItemsState(ToolStripButton button, ToolStripMenuItem item, ToolStripMenuItem mainMenuItem,
+                                        string sCommandId, bool bEdit)
         {
             DHTMLCommandState state = getCommandStatus(sCommandId);
-            item.Enabled = mainMenuItem.Enabled = bEdit && (state & DHTMLCommandState.DECMDF_DISABLED) == 0;
-            item.Checked = mainMenuItem.Checked = (state & DHTMLCommandState.DECMDF_LATCHED) != 0;
+            button.Enabled = item.Enabled = mainMenuItem.Enabled = bEdit && (state & DHTMLCommandState.DECMDF_DISABLED) == 0;
+            button.Checked = item.Checked = mainMenuItem.Checked = (state & DHTMLCommandState.DECMDF_LATCHED) != 0;
         }
 
         /// <summary>

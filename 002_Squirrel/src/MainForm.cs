@@ -920,7 +920,7 @@ namespace Squirrel {
     } // editNode_Click
 
     private void updateNodeProperties(string oldFile, string newFile, string oldTitle, string newTitle) {
-      updateNameFields(oldTitle, newTitle, oldFile);
+      updateNameFields(newTitle, oldTitle, oldFile);
       MyNodeTag oTag = updateNodeTag(newFile);
       updateNodeFile(oldFile, newFile, newTitle);
       // Links are rewritten only when the node had a file before the edit.
