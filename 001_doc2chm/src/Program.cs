@@ -442,8 +442,8 @@ namespace doc2chm
                     safeDeleteFile(rootFolder + "\\" + f);
                     if (m_allCssFiles.Contains(rootFolder + "\\" + f))
                         m_allCssFiles.Remove(rootFolder + "\\" + f);
-                    if (m_allHtmlFiles.Contains(rootFolder + "\\" + f))
-                        m_allHtmlFiles.Remove(rootFolder + "\\" + f);
+                    if (m_allHtmlFiles.Contains(Path.GetFullPath(rootFolder + "\\" + f)))
+                        m_allHtmlFiles.Remove(Path.GetFullPath(rootFolder + "\\" + f));
                     Console.WriteLine("File \"" + f + "\" is removed. No links to this file found.");
                 }
             }
@@ -482,7 +482,7 @@ namespace doc2chm
                 checkedFilePath = makeNewExt(checkedFilePath, ".xml");
                 checkedFilePath = checkedFilePath.Replace('/', '\\');
 
-                if (inMenu(checkedFilePath.Replace(rootFolder + "\\", "")))
+                if (inMenu(checkedFilePath.Replace(rootFolder.Replace('/', '\\') + "\\", "")))
                     return true;
             }
 
@@ -651,10 +651,10 @@ namespace doc2chm
 
             foreach (string f in Directory.GetFiles(aRoot))
             {
-                string fFile = f.Replace(aRoot + "\\", "");
+                string fFile = f.Replace(aRoot + Path.DirectorySeparatorChar, "");
                 if (!isFileSubservient(f))
                 {
-                    string docRelPath = f.Replace(m_docFolderPath + "\\", "");
+                    string docRelPath = f.Replace(m_docFolderPath + Path.DirectorySeparatorChar, "");
                     string docCopyPath = copyToFolder + "\\" + fFile;
 
                     string fileExt = Path.GetExtension(docCopyPath);
@@ -662,7 +662,7 @@ namespace doc2chm
                     {
                         arr.Add(makeNewExt(docRelPath, ".html"));
                         docCopyPath = makeNewExt(docCopyPath, ".html");
-                        Console.WriteLine("Applying XSLT to {0}", f.Replace(m_docFolderPath + "\\", ""));
+                        Console.WriteLine("Applying XSLT to {0}", f.Replace(m_docFolderPath + Path.DirectorySeparatorChar, ""));
                         makeXml2HtmlCopy(f, docCopyPath);
                     }
                     else
@@ -737,7 +737,7 @@ namespace doc2chm
 
                     // Head (or has none?)
                     m_fileRoot = Path.GetFullPath(htmlDst);
-                    m_fileRoot = m_fileRoot.Replace(Path.GetFullPath(m_htmlOutFolderPath) + "\\", "");
+                    m_fileRoot = m_fileRoot.Replace(Path.GetFullPath(m_htmlOutFolderPath) + Path.DirectorySeparatorChar, "").Replace('/', '\\');
                     int pathEndInd = m_fileRoot.LastIndexOf("\\");
                     if (pathEndInd == -1)
                         m_fileRoot = "";
@@ -862,7 +862,7 @@ namespace doc2chm
             {
                 xmlMenu.Load(m_xmlFileMenu);
 
-                curXmlFile = curXmlFile.Replace(m_docFolderPath + "\\", "");
+                curXmlFile = curXmlFile.Replace(m_docFolderPath + Path.DirectorySeparatorChar, "").Replace('/', '\\');
                 if (m_bCropMenu)
                     cropMenuXml(ref xmlMenu, curXmlFile);
             }
@@ -967,7 +967,7 @@ namespace doc2chm
             {
                 string curText = sr.ReadToEnd();
                 m_fileRoot = Path.GetFullPath(aFilePath);
-                m_fileRoot = m_fileRoot.Replace(Path.GetFullPath(_pathToCrop) + "\\", "");
+                m_fileRoot = m_fileRoot.Replace(Path.GetFullPath(_pathToCrop) + Path.DirectorySeparatorChar, "").Replace('/', '\\');
                 int pathEndInd = m_fileRoot.LastIndexOf("\\");
                 if (pathEndInd == -1)
                     m_fileRoot = "";
@@ -1052,6 +1052,7 @@ namespace doc2chm
         static string makeRelPath(string folderBase, string filePath)
         {
             string sRetVal = "";
+            folderBase = folderBase.Replace('/', '\\');
             if (!folderBase.EndsWith(@"\"))
                 folderBase += @"\";
 
