@@ -662,7 +662,7 @@ namespace doc2chm
                     {
                         arr.Add(makeNewExt(docRelPath, ".html"));
                         docCopyPath = makeNewExt(docCopyPath, ".html");
-                        Console.WriteLine("Applying XSLT to {0}", f.Replace(m_docFolderPath + Path.DirectorySeparatorChar, ""));
+                        Console.WriteLine("Applying XSLT to {0}", f.Replace(m_docFolderPath + "\\", ""));
                         makeXml2HtmlCopy(f, docCopyPath);
                     }
                     else
