@@ -5,5 +5,6 @@
        container's menu gives the navigation. -->
   <xsl:import href="_TemplateMSDN.xsl"/>
   <xsl:output method="html" encoding="UTF-8"/>
+  <xsl:template match="/xml"><xsl:apply-imports/></xsl:template>
   <xsl:template match="breadcumbs"/>
 </xsl:stylesheet>
