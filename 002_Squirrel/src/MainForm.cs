@@ -857,7 +857,7 @@ namespace Squirrel {
         // A new node starts in the same folder as the selected node's file, with a trailing
         // backslash.
         if (sfolder != "") {
-          sfolder = Path.GetDirectoryName(sfolder) + "\\";
+          sfolder = Path.GetDirectoryName(sfolder).Replace('/', '\\') + "\\";
         }
         form.textBoxFile.Text = sfolder;
       }
