@@ -57,6 +57,10 @@ namespace Squirrel
 
         private void TemplateManagerForm_Load(object sender, System.EventArgs e)
         {
+            // Mono scales the controls after the form's own Resize, past its bottom and right
+            // edges; laying them out again puts the buttons back inside the dialog.
+            TemplateManagerForm_Resize(sender, e);
+
             // An Unknown or Wrong type on the incoming selection is replaced with FilesTemplate.
             if (selectedTemplate.TemplateType == TemplateDataType.Unknown ||
                 selectedTemplate.TemplateType == TemplateDataType.Wrong)

@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Specialized;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Squirrel;
+using Squirrel.Properties;
+using Xunit;
+
+public class TemplateManagerTests : IDisposable
+{
+    readonly string dir = Path.Combine(Path.GetTempPath(), "squirrel-tm-" + Guid.NewGuid().ToString("N"));
+
+    public TemplateManagerTests()
+    {
+        Directory.CreateDirectory(dir);
+        Settings.Default.DocFolder = dir;
+    }
+
+    public void Dispose() { Directory.Delete(dir, true); }
+
+    static T field<T>(object o, string name)
+    {
+        return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+    }
+
+    static string[] names(ListBox list) { return list.Items.Cast<object>().Select(i => i.ToString()).ToArray(); }
+
+    TemplateManagerForm open(TemplateDataType filter)
+    {
+        TemplateManagerForm f = new TemplateManagerForm();
+        f.TypeFilter = filter;
+        f.Show();
+        return f;
+    }
+
+    const string Xsl = "<?xml version=\"1.0\"?>\n<xsl:stylesheet version=\"1.0\" xmlns:xsl=\"http://www.w3.org/1999/XSL/Transform\">\n{0}"
+        + "<xsl:template match=\"/xml/file\"><html><body><h1>{1} <xsl:value-of select=\"title\"/></h1></body></html></xsl:template>\n</xsl:stylesheet>\n";
+
+    [Fact]
+    public void ManagerListsPreviewsAddsAndRemovesTheFolderTemplates()
+    {
+        File.WriteAllText(dir + "/files.xsl", string.Format(Xsl, "<!-- name:Topics -->\n", "Topic"));
+        File.WriteAllText(dir + "/extra.xsl", string.Format(Xsl, "", "Extra"));
+        Settings.Default.TemplatesInMgrFiles = new StringCollection { "files.xsl", "gone.xsl" };
+        using (TemplateManagerForm f = open(TemplateDataType.FilesTemplate))
+        {
+            ListBox list = field<ListBox>(f, "listBoxTemplateNames");
+            Squirrel.WebBrowser preview = field<Squirrel.WebBrowser>(f, "webBrowser1");
+            Assert.True(f.ClientRectangle.Contains(field<Button>(f, "buttonClose").Bounds));
+            Assert.Equal(new[] { "Topics" }, names(list));
+            Assert.Contains("<h1>Topic Title</h1>", preview.DocumentText);
+
+            // Add goes through the properties dialog, filled in and accepted once it shows.
+            EventHandler fill = null;
+            fill = delegate
+            {
+                TemplatePropertiesForm p = Application.OpenForms.OfType<TemplatePropertiesForm>().FirstOrDefault(x => x.Visible);
+                if (p == null)
+                    return;
+                Application.Idle -= fill;
+                field<TextBox>(p, "textBoxName").Text = "Extra";
+                field<TextBox>(p, "textBoxPath").Text = dir + "\\extra.xsl";
+                field<Button>(p, "buttonOk").PerformClick();
+            };
+            Application.Idle += fill;
+            field<Button>(f, "buttonAdd").PerformClick();
+            Assert.Equal(new[] { "Extra", "Topics" }, names(list));
+            Assert.Equal("Extra", f.SelectedTemplate.TemplateName);
+            Assert.Contains("<h1>Extra Title</h1>", preview.DocumentText);
+
+            list.SelectedIndex = 1;
+            field<Button>(f, "buttonRemove").PerformClick();
+            Assert.Equal(new[] { "Extra" }, names(list));
+            f.Close();
+        }
+        Assert.Equal(new[] { "extra.xsl" }, Settings.Default.TemplatesInMgrFiles.Cast<string>());
+        Assert.Equal("Extra", Utils.GetTemplateNameFromFile(dir + "/extra.xsl"));
+    }
+
+    [Fact]
+    public void ContainerPreviewMarksWhereMenuAndFileGo()
+    {
+        File.WriteAllText(dir + "/page.htm", "<html lang=\"en\"><head><!-- head --></head><body><!-- menu -->|<!-- file --></body></html>");
+        Settings.Default.TemplatesInMgrHtmls = new StringCollection { "page.htm" };
+        using (TemplateManagerForm f = open(TemplateDataType.HtmlContainer))
+        {
+            string html = field<Squirrel.WebBrowser>(f, "webBrowser1").DocumentText;
+            Assert.Contains("<html lang=\"en\"><base href=\"" + dir + "\\\">", html);
+            Assert.Contains("<body>Here is menu going...|Here is file going...</body>", html);
+        }
+    }
+}
