@@ -19,8 +19,10 @@ namespace Squirrel
         /// </summary>
         /// <remarks>
         /// Controls inside the page panels are placed absolutely: MainForm_Resize moves and widens
-        /// them by the change in panel size, so they carry no anchors. Events are wired at the end,
-        /// once every control has its parent, so hint texts set here raise no handler.
+        /// them by the change in panel size, so they carry no anchors. The page area's own Resize
+        /// runs that layout too: under Mono the pages' width changes without any splitter event when
+        /// splitContainer2 is shown again. Events are wired at the end, once every control has its
+        /// parent, so hint texts set here raise no handler.
         /// </remarks>
         private void InitializeComponent()
         {
@@ -778,7 +780,7 @@ namespace Squirrel
             toolStripButtonSplitCell.Click += new EventHandler(toolStripButtonSplitCell_Click);
             toolStripButtonMergeCells.Click += new EventHandler(toolStripButtonMergeCells_Click);
             splitContainer1.SplitterMoved += new SplitterEventHandler(splitContainer1_SplitterMoved);
-            splitContainer2.SplitterMoved += new SplitterEventHandler(splitContainer1_SplitterMoved);
+            splitContainer2.Panel1.Resize += new EventHandler(MainForm_Resize);
             menuTreeView.AfterCollapse += new TreeViewEventHandler(menuTreeView_AfterCollapse);
             menuTreeView.AfterExpand += new TreeViewEventHandler(menuTreeView_AfterExpand);
             menuTreeView.BeforeSelect += new TreeViewCancelEventHandler(menuTreeView_BeforeSelect);

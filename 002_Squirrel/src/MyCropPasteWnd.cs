@@ -49,7 +49,9 @@ namespace Squirrel {
                 ComboBoxInfo cbInfo = new ComboBoxInfo();
                 // cbSize must hold the structure size before the call or GetComboBoxInfo fails.
                 cbInfo.cbSize = Marshal.SizeOf(cbInfo);
-                GetComboBoxInfo(control.Handle, ref cbInfo);
+                // Without user32 (Mono) the combo box's own handle takes the edit's place.
+                try { GetComboBoxInfo(control.Handle, ref cbInfo); }
+                catch (EntryPointNotFoundException) { cbInfo.hwndEdit = control.Handle; }
                 this.control = Control.FromChildHandle(cbInfo.hwndEdit); //wrrapper only used for Edit and List
                 AssignHandle(cbInfo.hwndEdit);
             }
