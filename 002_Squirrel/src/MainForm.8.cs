@@ -609,6 +609,8 @@ namespace Squirrel
             // on.
             bool toolAvailable = (showTitle || showRet || showExcept || showRemarks);
             MainMenuStrip.Items[1].Available = toolAvailable;
+            // Mono lays the strip out again only when asked, so a menu made available stays hidden.
+            MainMenuStrip.PerformLayout();
 
             if (toolAvailable)
             {
