@@ -164,6 +164,11 @@ namespace Squirrel
 
         private void buttonExport_Click(object sender, EventArgs e)
         {
+            Export();
+        }
+
+        public void Export()
+        {
             if ((ChmChecked && OutChmPath.Trim().Length == 0) || (HtmlChecked && OutHtmlPath.Trim().Length == 0))
             {
                 MessageBox.Show("The output path is empty.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
