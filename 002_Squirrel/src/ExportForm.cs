@@ -137,7 +137,7 @@ namespace Squirrel
         /// "-h docPath docTitle xsl defaultDoc outHtmlDir htmlTemplate menuXsl", the HTML one with
         /// "-cm" when each page gets only its part of the menu.
         /// </summary>
-        public string MakeArguments(bool bChm)
+        internal string MakeArguments(bool bChm)
         {
             string args = (bChm ? "-c" : "-h") + " \"" + DocFolderPath + "\" \"" + DocTitle + "\" \""
                 + (bChm ? XslFilePathChm : XslFilePathHtml) + "\" \"" + DefaultDoc.Path + "\" ";
@@ -167,7 +167,7 @@ namespace Squirrel
             Export();
         }
 
-        public void Export()
+        internal void Export()
         {
             if ((ChmChecked && OutChmPath.Trim().Length == 0) || (HtmlChecked && OutHtmlPath.Trim().Length == 0))
             {

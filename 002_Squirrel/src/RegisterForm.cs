@@ -28,7 +28,7 @@ namespace Squirrel
         /// Stores the code and checks again; a code that leaves the copy a trial is refused and the
         /// value stored before is put back.
         /// </summary>
-        public bool Register(string userName, string code)
+        internal bool Register(string userName, string code)
         {
             string oldCode = (string)Registry.GetValue(regKey, "RegCode", "");
             Registry.SetValue(regKey, "RegCode", code.Trim());
