@@ -13,12 +13,12 @@ public class DialogsTests
     {
         ExportForm f = new ExportForm();
         f.ExecutablePath = doc2chm.Assembly.Location;
-        f.DocFolderPath = dir;
+        f.DocFolderPath = dir + "/doc";
         f.DocTitle = "Doc";
-        f.XslFilePathChm = dir + "/chm.xsl";
-        f.XslFilePathHtml = dir + "/t.xsl";
-        f.XslMenuPath = dir + "/m.xsl";
-        f.HtmlContainerPath = dir + "/c.htm";
+        f.XslFilePathChm = dir + "/doc/chm.xsl";
+        f.XslFilePathHtml = dir + "/doc/t.xsl";
+        f.XslMenuPath = dir + "/doc/m.xsl";
+        f.HtmlContainerPath = dir + "/doc/c.htm";
         f.OutChmPath = dir + "/out.chm";
         f.OutHtmlPath = dir + "/out";
         f.setDefaultDocs(new TextPair[] { new TextPair("Start", "start.xml") });
@@ -29,13 +29,13 @@ public class DialogsTests
     public void ExportToHtmlRunsTheConverterAndWritesTheStartPage()
     {
         string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        File.WriteAllText(dir + "/_Menu.xml", "<menu><node title=\"Start\" file=\"start.xml\"/></menu>");
-        File.WriteAllText(dir + "/start.xml", "<xml><file><title>Start</title></file></xml>");
+        Directory.CreateDirectory(dir + "/doc");
+        File.WriteAllText(dir + "/doc/_Menu.xml", "<menu><node title=\"Start\" file=\"start.xml\"/></menu>");
+        File.WriteAllText(dir + "/doc/start.xml", "<xml><file><title>Start</title></file></xml>");
         string xsl = "<xsl:stylesheet version=\"1.0\" xmlns:xsl=\"http://www.w3.org/1999/XSL/Transform\"><xsl:template match=\"/\"><html><head></head><body>{0}</body></html></xsl:template></xsl:stylesheet>";
-        File.WriteAllText(dir + "/t.xsl", string.Format(xsl, "<xsl:value-of select=\"//title\"/>"));
-        File.WriteAllText(dir + "/m.xsl", string.Format(xsl, "<xsl:value-of select=\"//node/@title\"/>"));
-        File.WriteAllText(dir + "/c.htm", "<html><head><!-- head --></head><body><!-- menu --><!-- file --></body></html>");
+        File.WriteAllText(dir + "/doc/t.xsl", string.Format(xsl, "<xsl:value-of select=\"//title\"/>"));
+        File.WriteAllText(dir + "/doc/m.xsl", string.Format(xsl, "<xsl:value-of select=\"//node/@title\"/>"));
+        File.WriteAllText(dir + "/doc/c.htm", "<html><head><!-- head --></head><body><!-- menu --><!-- file --></body></html>");
         using (ExportForm f = makeExportForm(dir))
         {
             f.HtmlChecked = true;
@@ -50,11 +50,11 @@ public class DialogsTests
     {
         using (ExportForm f = makeExportForm("/d"))
         {
-            Assert.Equal("-c \"/d\" \"Doc\" \"/d/chm.xsl\" \"start.xml\" \"/d/out.chm\" 1252", f.MakeArguments(true));
+            Assert.Equal("-c \"/d/doc\" \"Doc\" \"/d/doc/chm.xsl\" \"start.xml\" \"/d/out.chm\" 1252", f.MakeArguments(true));
             f.BuildFullMenuChecked = true;
-            Assert.Equal("-h \"/d\" \"Doc\" \"/d/t.xsl\" \"start.xml\" \"/d/out\" \"/d/c.htm\" \"/d/m.xsl\"", f.MakeArguments(false));
+            Assert.Equal("-h \"/d/doc\" \"Doc\" \"/d/doc/t.xsl\" \"start.xml\" \"/d/out\" \"/d/doc/c.htm\" \"/d/doc/m.xsl\"", f.MakeArguments(false));
             f.BuildFullMenuChecked = false;
-            Assert.EndsWith("\"/d/m.xsl\" -cm", f.MakeArguments(false));
+            Assert.EndsWith("\"/d/doc/m.xsl\" -cm", f.MakeArguments(false));
         }
     }
 
