@@ -8,17 +8,10 @@ using Xunit;
 // Runs bin/doc2chm.exe under Mono on a documentation folder made here, with the sample templates.
 public class Doc2chmTests : IDisposable
 {
-    static readonly string Root = findRoot();
+    static readonly string Root = EditorHarness.Root;
     readonly string tmp = Path.Combine(Path.GetTempPath(), "d2c" + Guid.NewGuid().ToString("N"));
     readonly string doc;
 
-    static string findRoot()
-    {
-        string d = AppDomain.CurrentDomain.BaseDirectory;
-        while (!File.Exists(Path.Combine(d, "Directory.Build.props")))
-            d = Path.GetDirectoryName(d);
-        return d;
-    }
 
     public Doc2chmTests()
     {
