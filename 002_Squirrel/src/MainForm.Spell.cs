@@ -170,6 +170,7 @@ namespace Squirrel {
 
         private void clearSpellingObj() {
             SpellingObj.Dispose();
+            SpellingObj.Text = null;
         }
 
         private void checkSpelling() {
@@ -395,6 +396,7 @@ namespace Squirrel {
                     // changes the shared WordDictionary, so the word is no longer flagged in later
                     // checks.
                     SpellingObj.IgnoreList.Add(strWord);
+                    UnUnderline();
                     checkSpelling();
                 }
             }
@@ -406,6 +408,7 @@ namespace Squirrel {
                 string strWord = sugg.Tag as string;
                 if (!string.IsNullOrEmpty(strWord)) {
                     SpellingObj.Dictionary.Add(strWord);
+                    UnUnderline();
                     checkSpelling();
                 }
             }

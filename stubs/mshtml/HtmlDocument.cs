@@ -48,7 +48,7 @@ namespace Squirrel
                 if (e.Button == MouseButtons.Right)
                     raise(ContextMenuShowing);
             };
-            box.KeyDown += delegate(object sender, KeyEventArgs e) { e.SuppressKeyPress = !body.OnKeyDown(e.KeyValue); };
+            box.KeyDown += delegate(object sender, KeyEventArgs e) { e.SuppressKeyPress = !body.OnKeyDown((int)e.KeyCode); };
         }
 
         public HtmlElement Body

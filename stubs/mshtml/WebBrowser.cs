@@ -32,6 +32,8 @@ namespace Squirrel
             Box.AcceptsReturn = true;
             Box.ScrollBars = ScrollBars.Vertical;
             Box.HideSelection = false;
+            // No menu of the text box's own: the editor shows its menu on ContextMenuShowing.
+            Box.ContextMenu = new ContextMenu();
             // Editable once the document's designMode is "on".
             Box.ReadOnly = true;
             Controls.Add(Box);
