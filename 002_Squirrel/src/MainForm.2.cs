@@ -667,6 +667,8 @@ namespace Squirrel
        Object o = 0;
        IHTMLDocument2 doc = (IHTMLDocument2)(b.Document.DomDocument);
        IHTMLStyleSheetsCollection colStyleSheets = (IHTMLStyleSheetsCollection)doc.styleSheets;
+       if (colStyleSheets.length == 0)
+         return;  // a page never set has no style sheet; setDhtmlText gives it the styles
        IHTMLStyleSheet styleSheet = (IHTMLStyleSheet)colStyleSheets.item(ref o);
        styleSheet.cssText = "body, td, th{font-family: " + Properties.Settings.Default.FntMainName + "; font-size: " + ((int)Properties.Settings.Default.FntMainSize) + " pt; color: " + Properties.Settings.Default.FntMainColor + ";} " + 
            "h6{font-family: " + Properties.Settings.Default.FntCodeName + "; font-weight: normal; font-size: " + ((int)Properties.Settings.Default.FntCodeSize) + " pt; color: " + Properties.Settings.Default.FntCodeColor + "; background-color: #EEEEFF} " +

@@ -475,7 +475,7 @@ partial class MainForm : Form
         string imgPath = dlg.ImgFullPath;
         // A rooted image path outside the documentation folder is copied into it, so pages refer
         // only to files in that folder. Relative paths are left as they are.
-        if ( Path.IsPathRooted(imgPath) && !imgPath.StartsWith( Properties.Settings.Default.DocFolder ))
+        if ( Path.IsPathRooted(imgPath) && !imgPath.Replace('/', '\\').StartsWith( Properties.Settings.Default.DocFolder.Replace('/', '\\') ))
           imgPath = makeLocalImgCopy(imgPath);
         Utils.svnAddImg(imgPath);
         dhtml_insertImage(imgPath, dlg.ImgAlt);

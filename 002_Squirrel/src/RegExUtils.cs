@@ -236,10 +236,10 @@ namespace Squirrel
                     strPath = strPath.Substring(7);
                 strPath = strPath.Replace('/', '\\');
                 strPath = Uri.UnescapeDataString(strPath);
-                if ((Path.IsPathRooted(strPath) && strPath.ToLower().IndexOf(DocFolderPath.ToLower()) > -1)
-                    || strPath.ToLower().IndexOf(DocFolderPath.ToLower()) > -1)
+                if ((Path.IsPathRooted(strPath) && strPath.ToLower().IndexOf(DocFolderPath.Replace('/', '\\').ToLower()) > -1)
+                    || strPath.ToLower().IndexOf(DocFolderPath.Replace('/', '\\').ToLower()) > -1)
                 {
-                    strPath = Utils.MakeRelPath(m_strCurFileDir, strPath);
+                    strPath = Utils.MakeRelPath(m_strCurFileDir.Replace('/', '\\'), strPath);
                 }
                 arr[1] = '"' + strPath + '"';
             }

@@ -186,6 +186,11 @@ namespace mshtml
             return Regex.Matches(page, @"<style\b[^>]*>(.*?)</style>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         }
 
+        public int length
+        {
+            get { return Find(doc.Browser.DocumentText).Count; }
+        }
+
         public object item(ref object pvarIndex)
         {
             int index = Convert.ToInt32(pvarIndex);

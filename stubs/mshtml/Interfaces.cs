@@ -78,6 +78,7 @@ namespace mshtml
 
     public interface IHTMLStyleSheetsCollection
     {
+        int length { get; }
         object item(ref object pvarIndex);
     }
 
