@@ -42,6 +42,8 @@ static class EditorHarness
 
     public static MainForm Open(string docFolder)
     {
+        // Under Mono, Reset resets only loaded values; reading one setting loads them all.
+        Settings.Default.DocFolder.ToString();
         Settings.Default.Reset();
         Settings.Default.DocFolder = docFolder;
         MainForm f = new MainForm();

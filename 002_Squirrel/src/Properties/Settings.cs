@@ -157,7 +157,7 @@ namespace Squirrel.Properties
         }
 
         [UserScopedSetting()]
-        [DefaultSettingValue("250")]
+        [DefaultSettingValue("560")]
         public int RightSplitterDistance
         {
             get { return ((int)(this["RightSplitterDistance"])); }
