@@ -666,7 +666,7 @@ namespace Squirrel
 
 		private static bool isPathInsideFolder(string folderPath, string filePath)
 		{
-			string folder					= Path.GetFullPath(folderPath);
+			string folder					= Path.GetFullPath(folderPath).Replace('/', '\\');
 			if (!folder.EndsWith(@"\"))
 			{
 				folder						+= @"\";
@@ -674,7 +674,7 @@ namespace Squirrel
 			// Both paths are made absolute so that ".." segments are resolved, and the folder gets
 			// a trailing separator so that a sibling such as "Docs2" does not match the prefix
 			// "Docs". The comparison ignores case to match Windows paths.
-			return Path.GetFullPath(filePath).StartsWith(folder, StringComparison.OrdinalIgnoreCase);
+			return Path.GetFullPath(filePath).Replace('/', '\\').StartsWith(folder, StringComparison.OrdinalIgnoreCase);
 		}
 
 		private string getModeFromNode(XmlNode member)

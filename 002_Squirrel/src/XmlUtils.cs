@@ -47,11 +47,11 @@ namespace Squirrel
         }
 
         /// <summary>
-        /// Returns "" when the node has no such attribute.
+        /// Returns "" when there is no node or it has no such attribute.
         /// </summary>
         public static string GetElementAttributeValue(XmlNode node, string name)
         {
-            if (node.Attributes == null || node.Attributes[name] == null)
+            if (node == null || node.Attributes == null || node.Attributes[name] == null)
                 return "";
             return node.Attributes[name].Value;
         }
