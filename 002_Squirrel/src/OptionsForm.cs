@@ -55,26 +55,23 @@ namespace Squirrel
 
         private void buttonMainFont_Click(object sender, EventArgs e)
         {
-            fontDialog.Font = new Font(fntMainName, fntMainSize);
-            fontDialog.Color = fntMainColor;
-            if (fontDialog.ShowDialog() == DialogResult.OK)
-            {
-                fntMainName = fontDialog.Font.Name;
-                fntMainSize = fontDialog.Font.SizeInPoints;
-                fntMainColor = fontDialog.Color;
-                showFonts();
-            }
+            chooseFont(ref fntMainName, ref fntMainSize, ref fntMainColor);
         }
 
         private void buttonCodeFont_Click(object sender, EventArgs e)
         {
-            fontDialog.Font = new Font(fntCodeName, fntCodeSize);
-            fontDialog.Color = fntCodeColor;
+            chooseFont(ref fntCodeName, ref fntCodeSize, ref fntCodeColor);
+        }
+
+        private void chooseFont(ref string name, ref float size, ref Color color)
+        {
+            fontDialog.Font = new Font(name, size);
+            fontDialog.Color = color;
             if (fontDialog.ShowDialog() == DialogResult.OK)
             {
-                fntCodeName = fontDialog.Font.Name;
-                fntCodeSize = fontDialog.Font.SizeInPoints;
-                fntCodeColor = fontDialog.Color;
+                name = fontDialog.Font.Name;
+                size = fontDialog.Font.SizeInPoints;
+                color = fontDialog.Color;
                 showFonts();
             }
         }
