@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Reflection;
 using Squirrel;
 using Xunit;
 
@@ -51,6 +53,10 @@ public class UtilsTests : IDisposable
     [Fact]
     public void SvnQueuedDeleteAndAddOfOneFileCancelOut()
     {
+        // The queues are static: what other tests left in them goes first.
+        foreach (FieldInfo queue in typeof(Utils).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+            if (queue.Name.StartsWith("m_svn"))
+                ((ArrayList)queue.GetValue(null)).Clear();
         string file = Path.Combine(dir, "topic.xml");
         Utils.svnDelFile(file);
         Assert.True(Utils.svnNeedUpdate());
