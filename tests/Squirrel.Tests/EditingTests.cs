@@ -17,7 +17,8 @@ using HtmlElementEventArgs = Squirrel.HtmlElementEventArgs;
 public class EditingTests
 {
     // The main window on a fresh documentation folder, with the "Sample library" topic open and its
-    // description holding html.
+    // description holding html. The spelling dictionary is the one the install step put in bin/dic, named
+    // with its full path: the test host runs from the SDK's folder, which has none beside it.
     static MainForm openTopic(string html)
     {
         MainForm f = Open(MakeDocFolder());
@@ -34,7 +35,7 @@ public class EditingTests
 
     static string html(MainForm f) { return description(f).Document.Body.InnerHtml; }
 
-    // Selects the whole word text in the description, as the mouse does.
+    // Selects the word text in the description, as the mouse does.
     static IHTMLTxtRange select(MainForm f, string text)
     {
         IHTMLDocument2 doc = (IHTMLDocument2)description(f).Document.DomDocument;
