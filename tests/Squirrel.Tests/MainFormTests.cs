@@ -217,7 +217,7 @@ public class MainFormTests
         {
             Answer(d =>
             {
-                ((FolderBrowserDialog)d.GetType().GetField("owner", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(d)).SelectedPath = other;
+                Get<FolderBrowserDialog>(d, "owner").SelectedPath = other;
                 return DialogResult.OK;
             });
             Click(f, "changeFolder_Click");

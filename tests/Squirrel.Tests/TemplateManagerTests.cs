@@ -2,11 +2,11 @@ using System;
 using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Squirrel;
 using Squirrel.Properties;
 using Xunit;
+using static EditorHarness;
 
 public class TemplateManagerTests : IDisposable
 {
@@ -19,11 +19,6 @@ public class TemplateManagerTests : IDisposable
     }
 
     public void Dispose() { Directory.Delete(dir, true); }
-
-    static T field<T>(object o, string name)
-    {
-        return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-    }
 
     static string[] names(ListBox list) { return list.Items.Cast<object>().Select(i => i.ToString()).ToArray(); }
 
@@ -46,9 +41,9 @@ public class TemplateManagerTests : IDisposable
         Settings.Default.TemplatesInMgrFiles = new StringCollection { "files.xsl", "gone.xsl" };
         using (TemplateManagerForm f = open(TemplateDataType.FilesTemplate))
         {
-            ListBox list = field<ListBox>(f, "listBoxTemplateNames");
-            Squirrel.WebBrowser preview = field<Squirrel.WebBrowser>(f, "webBrowser1");
-            Assert.True(f.ClientRectangle.Contains(field<Button>(f, "buttonClose").Bounds));
+            ListBox list = Get<ListBox>(f, "listBoxTemplateNames");
+            Squirrel.WebBrowser preview = Get<Squirrel.WebBrowser>(f, "webBrowser1");
+            Assert.True(f.ClientRectangle.Contains(Get<Button>(f, "buttonClose").Bounds));
             Assert.Equal(new[] { "Topics" }, names(list));
             Assert.Contains("<h1>Topic Title</h1>", preview.DocumentText);
 
@@ -60,18 +55,18 @@ public class TemplateManagerTests : IDisposable
                 if (p == null)
                     return;
                 Application.Idle -= fill;
-                field<TextBox>(p, "textBoxName").Text = "Extra";
-                field<TextBox>(p, "textBoxPath").Text = dir + "\\extra.xsl";
-                field<Button>(p, "buttonOk").PerformClick();
+                Get<TextBox>(p, "textBoxName").Text = "Extra";
+                Get<TextBox>(p, "textBoxPath").Text = dir + "\\extra.xsl";
+                Get<Button>(p, "buttonOk").PerformClick();
             };
             Application.Idle += fill;
-            field<Button>(f, "buttonAdd").PerformClick();
+            Get<Button>(f, "buttonAdd").PerformClick();
             Assert.Equal(new[] { "Extra", "Topics" }, names(list));
             Assert.Equal("Extra", f.SelectedTemplate.TemplateName);
             Assert.Contains("<h1>Extra Title</h1>", preview.DocumentText);
 
             list.SelectedIndex = 1;
-            field<Button>(f, "buttonRemove").PerformClick();
+            Get<Button>(f, "buttonRemove").PerformClick();
             Assert.Equal(new[] { "Extra" }, names(list));
             f.Close();
         }
@@ -86,7 +81,7 @@ public class TemplateManagerTests : IDisposable
         Settings.Default.TemplatesInMgrHtmls = new StringCollection { "page.htm" };
         using (TemplateManagerForm f = open(TemplateDataType.HtmlContainer))
         {
-            string html = field<Squirrel.WebBrowser>(f, "webBrowser1").DocumentText;
+            string html = Get<Squirrel.WebBrowser>(f, "webBrowser1").DocumentText;
             Assert.Contains("<html lang=\"en\"><base href=\"" + dir + "\\\">", html);
             Assert.Contains("<body>Here is menu going...|Here is file going...</body>", html);
         }
