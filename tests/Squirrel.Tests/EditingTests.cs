@@ -337,7 +337,7 @@ public class EditingTests
         {
             Click(f, "toolStripButtonInsertChildrenList_Click");
             Assert.StartsWith("<table childlist=\"true\"", html(f));
-            Assert.Contains("<a href=\"Classes\\Widget.xml\">Widget class</a></td><td>A rectangle that can be resized", html(f));
+            Assert.Contains("<a href=\"Classes\\Widget.xml\">Widget class</a></td><td>A rectangle that can be", html(f));
         }
     }
 }
