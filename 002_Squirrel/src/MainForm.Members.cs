@@ -269,10 +269,7 @@ namespace Squirrel
 
         private void clearArray(ArrayList arr)
         {
-            if (arr != null)
-            {
-                arr.Clear();
-            }
+            arr.Clear();
         }
 
         private void clearChildNodes(TreeNode node)
