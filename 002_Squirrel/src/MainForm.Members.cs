@@ -154,17 +154,12 @@ namespace Squirrel
             }
         }
 
-        private void fillLinks()
-        {
-            fillLinks(false);
-        }
-
         /// <summary>
         /// Fills every file box with the topics of the tree, as title and path relative to the
         /// folder of the selected node's file, which is how the topic files store their links.
         /// With bKeepSelection each box shows again the item it showed, when the list still has it.
         /// </summary>
-        private void fillLinks(bool bKeepSelection)
+        private void fillLinks(bool bKeepSelection = false)
         {
             TextPair[] links = makeProjFilesArray(getNodesHomeDir(menuTreeView.SelectedNode));
             ComboBox[] boxes = new ComboBox[] { comboBoxParamFile, comboBoxBaseFile, comboBoxExceptionFile,
