@@ -693,7 +693,7 @@ namespace Squirrel
         /// </summary>
         private bool isDemo()
         {
-            string value = (string)Registry.GetValue(@"HKEY_LOCAL_MACHINE\Software\Two Pilots\Squirrel", "RegCode", "");
+            string value = (string)Registry.GetValue(RegisterForm.regKey, "RegCode", "");
             if (string.IsNullOrEmpty(value))
             {
                 return true;

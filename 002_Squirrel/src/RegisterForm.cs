@@ -10,7 +10,7 @@ namespace Squirrel
     /// </summary>
     public partial class RegisterForm : Form
     {
-        const string regKey = @"HKEY_LOCAL_MACHINE\Software\Two Pilots\Squirrel";
+        internal const string regKey = @"HKEY_LOCAL_MACHINE\Software\Two Pilots\Squirrel";
 
         public Func<bool> chkFn;
 
