@@ -182,11 +182,7 @@ namespace Squirrel
         private string getFileFromNodeTag(TreeNode node)
         {
             MyNodeTag tag = (node == null) ? null : node.Tag as MyNodeTag;
-            if (tag == null || tag.NodeFile == null)
-            {
-                return "";
-            }
-            return tag.NodeFile;
+            return (tag == null) ? "" : tag.NodeFile;
         }
 
         #endregion
