@@ -80,7 +80,7 @@ namespace Squirrel
                 m_ImgFullPath = dlg.FileName;
                 // The box shows the path relative to m_BaseDir; this assignment raises
                 // TextChanged, which resolves it again.
-                textBoxImgPath.Text = Utils.MakeRelPath(m_BaseDir.Replace('/', '\\'), m_ImgFullPath.Replace('/', '\\'));
+                textBoxImgPath.Text = Utils.MakeRelPath(m_BaseDir, m_ImgFullPath);
                 textBoxImgAlt.Focus();
             }
             dlg.Dispose();

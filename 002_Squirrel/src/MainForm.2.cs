@@ -280,14 +280,14 @@ namespace Squirrel
        for(int i = 0; i < tag.RefCount; i++)
        {
          String refFileName = Properties.Settings.Default.DocFolder + "\\" + tag.NodeRefferers[i].ToString();
-         String dir = Path.GetDirectoryName(refFileName).Replace('/', '\\');
+         String dir = Path.GetDirectoryName(refFileName);
          // Links are stored relative to the referring file's own folder, so the search and
          // replacement text are recomputed per referrer.
-         String searchLink = Utils.MakeRelPath(dir, linkToFind.Replace('/', '\\'));
+         String searchLink = Utils.MakeRelPath(dir, linkToFind);
          String replaceLink = "";
          if(!String.IsNullOrEmpty(linkToReplaceWith))
          {
-           replaceLink = Utils.MakeRelPath(dir, linkToReplaceWith.Replace('/', '\\'));
+           replaceLink = Utils.MakeRelPath(dir, linkToReplaceWith);
          }
          changeRefLinksInFile(refFileName, searchLink, replaceLink, oldTitle, newTitle);
        }

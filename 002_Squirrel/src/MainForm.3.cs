@@ -773,7 +773,7 @@ namespace Squirrel
 			if( currFilePath.Length == 0 )
 				return;
 
-			string currFullFolder = Path.GetDirectoryName(Properties.Settings.Default.DocFolder + "\\" + currFilePath).Replace('/', '\\');
+			string currFullFolder = Path.GetDirectoryName(Properties.Settings.Default.DocFolder + "\\" + currFilePath);
 	
 			ArrayList alNames = new ArrayList();
 
@@ -788,7 +788,7 @@ namespace Squirrel
 				if( filePath.Length > 0 )
 				{
 					string fullFilePath = Properties.Settings.Default.DocFolder + "\\" + filePath;
-					tp.Path = Utils.MakeRelPath(currFullFolder, fullFilePath.Replace('/', '\\'));
+					tp.Path = Utils.MakeRelPath(currFullFolder, fullFilePath);
 					alNames.Add(tp);
 				}
 			}

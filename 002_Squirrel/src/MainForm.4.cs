@@ -125,7 +125,7 @@ namespace Squirrel
 				string refFile = tag.NodeRefferers[j].ToString();
 
 				string nodeFilePath = Properties.Settings.Default.DocFolder + "\\" + refFile;
-				refFile = Utils.MakeRelPath(Path.GetDirectoryName(nodeFilePath).Replace('/', '\\'), (Properties.Settings.Default.DocFolder + "\\" + tag.NodeFile).Replace('/', '\\'));
+				refFile = Utils.MakeRelPath(Path.GetDirectoryName(nodeFilePath), Properties.Settings.Default.DocFolder + "\\" + tag.NodeFile);
 
 				bool refHas = FileHasLink(nodeFilePath, refFile);
 				if (!refHas)

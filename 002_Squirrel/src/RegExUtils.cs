@@ -239,7 +239,7 @@ namespace Squirrel
                 if ((Path.IsPathRooted(strPath) && strPath.ToLower().IndexOf(DocFolderPath.Replace('/', '\\').ToLower()) > -1)
                     || strPath.ToLower().IndexOf(DocFolderPath.Replace('/', '\\').ToLower()) > -1)
                 {
-                    strPath = Utils.MakeRelPath(m_strCurFileDir.Replace('/', '\\'), strPath);
+                    strPath = Utils.MakeRelPath(m_strCurFileDir, strPath);
                 }
                 arr[1] = '"' + strPath + '"';
             }

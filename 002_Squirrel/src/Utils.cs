@@ -344,6 +344,8 @@ namespace Squirrel {
     /// </summary>
     public static string MakeRelPath(string folderBase, string filePath) {
       string s = "";
+      folderBase = folderBase.Replace('/', '\\');
+      filePath = filePath.Replace('/', '\\');
       if (!folderBase.EndsWith("\\")) {
         folderBase += "\\";
       }
