@@ -57,7 +57,7 @@ namespace NetSpell.SpellChecker {
                     }
                     return;
                 }
-                if (!Dictionary.Contains(word)) {
+                if (!Dictionary.Words.Contains(word)) {
                     if (MisspelledWord != null) {
                         MisspelledWord(this, new SpellingEventArgs(word, i));
                     }

@@ -26,9 +26,5 @@ namespace NetSpell.SpellChecker.Dictionary {
         public void Add(string word) {
             Words.Add(word);
         }
-
-        internal bool Contains(string word) {
-            return Words.Contains(word);
-        }
     }
 }

@@ -13,7 +13,6 @@ namespace mshtml
     public class HTMLDocumentClass : IHTMLDocument2, IHTMLDocument4, IDisplayServices, IMarkupServices, IMarkupContainer, IHighlightRenderingServices
     {
         internal readonly Squirrel.WebBrowser Browser;
-        private string mode = "Inherit";
         private readonly List<IHighlightSegment> segments = new List<IHighlightSegment>();
 
         internal HTMLDocumentClass(Squirrel.WebBrowser browser)
@@ -29,12 +28,7 @@ namespace mshtml
         // "on" makes the text box editable; it stays so for the pages loaded later.
         public string designMode
         {
-            get { return mode; }
-            set
-            {
-                mode = value;
-                Browser.Box.ReadOnly = !string.Equals(value, "on", StringComparison.OrdinalIgnoreCase);
-            }
+            set { Browser.Box.ReadOnly = !string.Equals(value, "on", StringComparison.OrdinalIgnoreCase); }
         }
 
         public IHTMLSelectionObject selection
@@ -86,7 +80,7 @@ namespace mshtml
 
         public void AddSegment(IDisplayPointer pDispPointerStart, IDisplayPointer pDispPointerEnd, IHTMLRenderStyle pIRenderStyle, out IHighlightSegment ppISegment)
         {
-            ppISegment = new HighlightSegment(((Pointer)pDispPointerStart).Position, ((Pointer)pDispPointerEnd).Position, pIRenderStyle);
+            ppISegment = new HighlightSegment(((Pointer)pDispPointerStart).Position, ((Pointer)pDispPointerEnd).Position);
             segments.Add(ppISegment);
         }
 
@@ -213,7 +207,6 @@ namespace mshtml
 
         public string cssText
         {
-            get { return HTMLStyleSheetsCollection.Find(doc.Browser.DocumentText)[index].Groups[1].Value; }
             set
             {
                 string page = doc.Browser.DocumentText;
@@ -260,13 +253,11 @@ namespace mshtml
     {
         internal readonly int Start;
         internal readonly int End;
-        internal readonly IHTMLRenderStyle Style;
 
-        internal HighlightSegment(int start, int end, IHTMLRenderStyle style)
+        internal HighlightSegment(int start, int end)
         {
             Start = start;
             End = end;
-            Style = style;
         }
     }
 }

@@ -25,7 +25,7 @@ namespace mshtml
     public interface IHTMLDocument2
     {
         IHTMLElement body { get; }
-        string designMode { get; set; }
+        string designMode { set; }
         IHTMLSelectionObject selection { get; }
         IHTMLStyleSheetsCollection styleSheets { get; }
         bool queryCommandSupported(string cmdID);
@@ -84,7 +84,7 @@ namespace mshtml
 
     public interface IHTMLStyleSheet
     {
-        string cssText { get; set; }
+        string cssText { set; }
     }
 
     public interface IHTMLElementCollection

@@ -77,18 +77,10 @@ namespace Squirrel
             set { load(value); }
         }
 
-        // about:blank gives an empty page; anything else is a file path or a file: URL.
+        // about:blank gives an empty page; anything else is a file path.
         public void Navigate(string urlString)
         {
-            if (urlString == "about:blank")
-            {
-                load("");
-            }
-            else
-            {
-                string path = urlString.StartsWith("file:", StringComparison.OrdinalIgnoreCase) ? new Uri(urlString).LocalPath : urlString;
-                load(File.ReadAllText(path));
-            }
+            load(urlString == "about:blank" ? "" : File.ReadAllText(urlString));
         }
 
         public override bool Focused
