@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using mshtml;
 using Squirrel;
 using Squirrel.Properties;
@@ -205,6 +206,8 @@ public class EditingTests
             Click(f, "aboutToolStripMenuItem_Click");
 
             // Register..., as the About box's Register button leads to.
+            const string key = @"HKEY_LOCAL_MACHINE\Software\Two Pilots\Squirrel";
+            string before = (string)Registry.GetValue(key, "RegCode", null);
             Messages.Clear();
             Answer(reg =>
             {
@@ -216,6 +219,7 @@ public class EditingTests
             });
             Click(f, "registerToolStripMenuItem_Click");
             Assert.Equal(new[] { "The registration code is wrong." }, Messages);
+            Assert.Equal(before ?? "", (string)Registry.GetValue(key, "RegCode", ""));
             Assert.True((bool)Call(f, "isDemo"));
         }
     }
