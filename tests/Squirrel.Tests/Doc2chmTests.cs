@@ -1,32 +1,21 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
 using Xunit;
+using static EditorHarness;
 
-// Runs bin/doc2chm.exe under Mono on a documentation folder made here, with the sample templates.
+// Runs bin/doc2chm.exe under Mono on a copy of the sample documentation with a menu and topics made here.
 public class Doc2chmTests : IDisposable
 {
-    static readonly string Root = EditorHarness.Root;
-    readonly string tmp = Path.Combine(Path.GetTempPath(), "d2c" + Guid.NewGuid().ToString("N"));
-    readonly string doc;
-
+    readonly string doc = MakeDocFolder();
+    readonly string tmp;
 
     public Doc2chmTests()
     {
-        doc = Path.Combine(tmp, "doc");
+        tmp = Directory.CreateDirectory(doc + "-out").FullName;
         Directory.CreateDirectory(Path.Combine(doc, "Sub"));
         Directory.CreateDirectory(Path.Combine(doc, "Unused"));
-        string samples = Path.Combine(Root, "002_Squirrel", "Samples");
-        foreach (string f in Directory.GetFiles(samples, "*", SearchOption.AllDirectories))
-        {
-            string to = Path.Combine(doc, f.Substring(samples.Length + 1));
-            if (!to.Substring(doc.Length + 1).StartsWith("_"))
-                continue;
-            Directory.CreateDirectory(Path.GetDirectoryName(to));
-            File.Copy(f, to);
-        }
         write("_Menu.xml", "<menu><node title=\"Intro\" file=\"Intro.xml\"><node title=\"Page\" file=\"Sub\\Page.xml\" /></node><node title=\"Other\" file=\"Other.xml\" /></menu>");
         write("Intro.xml", topic("Intro", "<p><link file=\"Sub\\Page.xml\"><text>page</text></link> <link file=\"data.xml\"><text>data</text></link><img src=\"pic.png\" /></p>"));
         write("Sub/Page.xml", topic("Page", "<p><link file=\"..\\Intro.xml\"><text>back</text></link></p>"));
@@ -39,6 +28,7 @@ public class Doc2chmTests : IDisposable
 
     public void Dispose()
     {
+        Directory.Delete(doc, true);
         Directory.Delete(tmp, true);
     }
 
@@ -54,19 +44,7 @@ public class Doc2chmTests : IDisposable
 
     static int run(out string output, params string[] args)
     {
-        StringBuilder cmd = new StringBuilder("\"" + Path.Combine(Root, "bin", "doc2chm.exe") + "\"");
-        foreach (string a in args)
-            cmd.Append(" \"" + a + "\"");
-        ProcessStartInfo psi = new ProcessStartInfo("mono", cmd.ToString());
-        psi.UseShellExecute = false;
-        psi.RedirectStandardOutput = true;
-        psi.EnvironmentVariables["MONO_IOMAP"] = "all";
-        using (Process p = Process.Start(psi))
-        {
-            output = p.StandardOutput.ReadToEnd();
-            p.WaitForExit();
-            return p.ExitCode;
-        }
+        return Run("", "mono", "\"" + Path.Combine(Root, "bin", "doc2chm.exe") + "\" \"" + string.Join("\" \"", args) + "\"", out output);
     }
 
     string html(params string[] extra)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -105,4 +106,17 @@ static class EditorHarness
     }
 
     public static void Answer(DialogResult result) { Answer(d => result); }
+
+    // Runs a program in dir to its end (a Mono one with MONO_IOMAP=all); gives its exit code and its output.
+    public static int Run(string dir, string exe, string args, out string output)
+    {
+        ProcessStartInfo psi = new ProcessStartInfo(exe, args) { UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = dir };
+        psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+        using (Process p = Process.Start(psi))
+        {
+            output = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            return p.ExitCode;
+        }
+    }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -31,17 +30,6 @@ public class EditorJobsTests
         using (MainForm f = Open(doc))
             Assert.True((bool)Call(f, "ImportDocsFromXMLFile", xml, doc));
         return doc;
-    }
-
-    static string run(string dir, string exe, string args)
-    {
-        ProcessStartInfo psi = new ProcessStartInfo(exe, args) { UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = dir };
-        using (Process p = Process.Start(psi))
-        {
-            string s = p.StandardOutput.ReadToEnd();
-            p.WaitForExit();
-            return s;
-        }
     }
 
     [Fact]
@@ -116,9 +104,9 @@ public class EditorJobsTests
         string doc = MakeDocFolder(), repo = doc + "-repo", wc = doc + "-wc";
         File.WriteAllText(doc + "/Old.xml", "<xml><file><title>Old</title></file></xml>");
         File.WriteAllText(doc + "/_Menu.xml", File.ReadAllText(doc + "/_Menu.xml").Replace("</menu>", "<node title=\"Old\" file=\"Old.xml\" /></menu>"));
-        run(doc, "svnadmin", "create \"" + repo + "\"");
-        run(doc, "svn", "import -q -m doc . \"file://" + repo + "\"");
-        run(doc, "svn", "checkout -q \"file://" + repo + "\" \"" + wc + "\"");
+        Run(doc, "svnadmin", "create \"" + repo + "\"", out _);
+        Run(doc, "svn", "import -q -m doc . \"file://" + repo + "\"", out _);
+        Run(doc, "svn", "checkout -q \"file://" + repo + "\" \"" + wc + "\"", out _);
         Utils.svnProceed(false); // whatever earlier tests queued is settled as the editor does with tracking off
         using (MainForm f = Open(wc))
         {
@@ -135,7 +123,8 @@ public class EditorJobsTests
             Click(f, "delNode_Click");
             Click(f, "toolStripButtonSvnProcess_Click");
         }
-        string status = run(wc, "svn", "status");
+        string status;
+        Run(wc, "svn", "status", out status);
         foreach (string line in new[] { "A       Gear.xml", "A       Classes/Widget.Grow.xml", "D       Classes/Widget.Resize.xml", "D       Old.xml" })
             Assert.Contains(line, status);
     }

@@ -47,19 +47,14 @@ public class TemplateManagerTests : IDisposable
             Assert.Equal(new[] { "Topics" }, names(list));
             Assert.Contains("<h1>Topic Title</h1>", preview.DocumentText);
 
-            // Add goes through the properties dialog, filled in and accepted once it shows.
-            EventHandler fill = null;
-            fill = delegate
+            // Add goes through the properties dialog, filled in and accepted.
+            Answer(p =>
             {
-                TemplatePropertiesForm p = Application.OpenForms.OfType<TemplatePropertiesForm>().FirstOrDefault(x => x.Visible);
-                if (p == null)
-                    return;
-                Application.Idle -= fill;
                 Get<TextBox>(p, "textBoxName").Text = "Extra";
                 Get<TextBox>(p, "textBoxPath").Text = dir + "\\extra.xsl";
                 Get<Button>(p, "buttonOk").PerformClick();
-            };
-            Application.Idle += fill;
+                return p.DialogResult;
+            });
             Get<Button>(f, "buttonAdd").PerformClick();
             Assert.Equal(new[] { "Extra", "Topics" }, names(list));
             Assert.Equal("Extra", f.SelectedTemplate.TemplateName);
