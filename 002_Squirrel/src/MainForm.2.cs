@@ -720,6 +720,8 @@ namespace Squirrel
        this.msgFilter.IsDhtmlFocused = false;
        if(e.Button == MouseButtons.Right)
        {
+         // Mono raises MouseClick before NodeMouseClick selects the node, so the clicked node is selected here.
+         fileTreeView.SelectedNode = fileTreeView.GetNodeAt(e.Location) ?? fileTreeView.SelectedNode;
          buildFileTreeContextMenu();
          fileTreeContextMenu.Show(fileTreeView.PointToScreen(e.Location));
        }  

@@ -551,12 +551,13 @@ namespace Squirrel
 
 		/// <summary>
 		/// Copies the chosen item's name into the bound control only if that control is empty or
-		/// still holds the last value this method wrote, so text the user typed is kept.
+		/// still holds the last value this method wrote, so text the user typed or a page loaded is
+		/// kept.
 		/// </summary>
 		private void updateBindedControlText(ComboBox cb, Control ct)
 		{
 			string ctText = ct is IHintText ? ((IHintText)ct).InternalText : ct.Text;
-			if (m_LastComboboxValues.ContainsKey(cb.GetHashCode()) && ctText != m_LastComboboxValues[cb.GetHashCode()] && !string.IsNullOrEmpty(ctText))
+			if ((!m_LastComboboxValues.ContainsKey(cb.GetHashCode()) || ctText != m_LastComboboxValues[cb.GetHashCode()]) && !string.IsNullOrEmpty(ctText))
 			{
 				return;
 			}

@@ -90,6 +90,9 @@ namespace Squirrel {
                     Text = m_InternalText;
                     ProcessText();
                 }
+                else if (!string.IsNullOrEmpty(Text) && Text != m_Hint) {
+                    Clear();
+                }
             }
         }
 
@@ -255,6 +258,9 @@ namespace Squirrel {
                 if (!string.IsNullOrEmpty(m_InternalText)) {
                     Text = m_InternalText;
                     ProcessText();
+                }
+                else if (!string.IsNullOrEmpty(Text) && Text != m_Hint) {
+                    Clear();
                 }
             }
         }

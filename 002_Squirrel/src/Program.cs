@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Windows.Forms;
 using SplashScreenControl;
 
@@ -14,6 +15,12 @@ namespace Squirrel
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // As on .NET Framework: an error in a command shows its dialog, where Abort ends the program.
+            Application.ThreadException += delegate(object sender, ThreadExceptionEventArgs e)
+            {
+                if (new ThreadExceptionDialog(e.Exception).ShowDialog() == DialogResult.Abort)
+                    Environment.Exit(0);
+            };
             SplashScreen.BeginDisplay();
             Application.Run(new MainForm());
         }

@@ -25,6 +25,12 @@ namespace Squirrel
         private void PropertiesForm_Load(object sender, EventArgs e)
         {
             CenterToParent();
+            textBoxTitle_TextChanged(null, EventArgs.Empty);
+        }
+
+        private void textBoxTitle_TextChanged(object sender, EventArgs e)
+        {
+            buttonOk.Enabled = (textBoxTitle.Text.Length > 0);
         }
 
         OpenFileDialog dlg = new OpenFileDialog();

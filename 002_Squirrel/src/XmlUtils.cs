@@ -10,10 +10,14 @@ namespace Squirrel
     /// </summary>
     public static class XmlUtils
     {
+        /// <summary>
+        /// An empty text gives an empty element, which the indented save keeps on one line.
+        /// </summary>
         public static void AddChildNode(XmlNode parent, string name, string text)
         {
             XmlElement elem = parent.OwnerDocument.CreateElement(name);
-            elem.InnerText = text;
+            if (!string.IsNullOrEmpty(text))
+                elem.InnerText = text;
             parent.AppendChild(elem);
         }
 

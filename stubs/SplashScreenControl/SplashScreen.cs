@@ -32,6 +32,8 @@ namespace SplashScreenControl {
 
         public static void BeginDisplay() {
             Instance.Show();
+            // The main window is built next on this same thread, so the splash is painted now.
+            Application.DoEvents();
             Instance.Refresh();
         }
 
