@@ -133,14 +133,19 @@ namespace Squirrel
                 textBoxCustomLink.Text = "http://";
         }
 
+        /// <summary>
+        /// OK needs a topic (document link) or a custom link beyond the bare "http://".
+        /// </summary>
         private void enableOK()
         {
+            buttonOk.Enabled = (LinkUrl.Trim().Length > 0);
         }
 
         private void radio_CheckedChanged(object sender, EventArgs e)
         {
             comboBoxLinks.Enabled = radioButtonDoc.Checked;
             textBoxCustomLink.Enabled = buttonSelFile.Enabled = radioButtonCust.Checked;
+            enableOK();
         }
 
         private void textBoxCustomLink_TextChanged(object sender, EventArgs e)

@@ -223,11 +223,11 @@ namespace Squirrel
 			result += "</td>";
 			result += "<td>";
 			result += "<a href=\"" + childFilePath + "\">";
-			result += childName;
+			result += System.Net.WebUtility.HtmlEncode(childName);
 			result += "</a>";
 			result += "</td>";
 			result += "<td>";
-			result += childDescr;
+			result += System.Net.WebUtility.HtmlEncode(childDescr);
 			result += "</td></tr>\n";
 			return result;
 		}
@@ -240,8 +240,8 @@ namespace Squirrel
 			string result = "<child icon=\"" + childIconIndex + "\"";
 			result += " file=\"" + childFilePath + "\"";
 			result += ">";
-			result += "<name>" + childName + "</name>";
-			result += "<descr>" + childDescr + "</descr>";
+			result += "<name>" + System.Security.SecurityElement.Escape(childName) + "</name>";
+			result += "<descr>" + System.Security.SecurityElement.Escape(childDescr) + "</descr>";
 			result += "</child>" + "\n";
 			return result;
 		}

@@ -410,18 +410,28 @@ namespace Squirrel
             toolStripButtonCode.Enabled = codeSnipItem.Enabled = mainMenuCodeSnipItem.Enabled = bEdit;
             toolStripButtonCode.Checked = codeSnipItem.Checked = mainMenuCodeSnipItem.Checked =
                 block != null && block.tagName.ToLower() == "h6";
-            bool bInTable = bEdit && getCurTableCellElement() != null;
+            bool bInCell = bEdit && getCurTableCellElement() != null;
+            // Deleting and merging also work on a selection over several cells, whose parent is a row.
+            bool bInTable = bEdit && getCurTableElement() != null;
             foreach (ToolStripItem item in new ToolStripItem[] { toolStripButtonAddCell, toolStripButtonAddRow, toolStripButtonAddColumn,
-                                                                 toolStripButtonDelCells, toolStripButtonDelRows, toolStripButtonDelColumns,
-                                                                 toolStripButtonSplitCell, toolStripButtonMergeCells })
+                                                                 toolStripButtonSplitCell })
+            {
+                item.Enabled = bInCell;
+            }
+            foreach (ToolStripItem item in new ToolStripItem[] { toolStripButtonDelCells, toolStripButtonDelRows, toolStripButtonDelColumns,
+                                                                 toolStripButtonMergeCells })
             {
                 item.Enabled = bInTable;
             }
-            foreach (ToolStripItem item in new ToolStripItem[] { addCellItem, addRowItem, addColItem, delCellsItem, delRowsItem,
-                                                                 delColsItem, splitCellItem, mergeCellsItem,
+            foreach (ToolStripItem item in new ToolStripItem[] { addCellItem, addRowItem, addColItem, splitCellItem,
                                                                  mainMenuAddCellItem, mainMenuAddRowItem, mainMenuAddColItem,
+                                                                 mainMenuSplitCellItem })
+            {
+                item.Visible = bInCell;
+            }
+            foreach (ToolStripItem item in new ToolStripItem[] { delCellsItem, delRowsItem, delColsItem, mergeCellsItem,
                                                                  mainMenuDelCellsItem, mainMenuDelRowsItem, mainMenuDelColsItem,
-                                                                 mainMenuSplitCellItem, mainMenuMergeCellsItem })
+                                                                 mainMenuMergeCellsItem })
             {
                 item.Visible = bInTable;
             }

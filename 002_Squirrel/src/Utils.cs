@@ -393,7 +393,7 @@ namespace Squirrel {
       string relFileName = Path.GetFileName(relPath);
       int n;
       while (relFolder.StartsWith("..")) {
-        relFolder = relFolder.Substring(2);
+        relFolder = relFolder.Substring(2).TrimStart('\\');
         n = destPath.LastIndexOf('\\');
         if (n == -1) {
           return "";
@@ -402,8 +402,7 @@ namespace Squirrel {
       }
 
       string s = destPath + "\\" + relFolder;
-      // This collapses the doubled separator left behind when relFolder is empty or starts with a
-      // backslash after a ".." is stripped.
+      // This collapses a doubled separator, as after a root folder such as "C:\".
       s = s.Replace("\\\\", "\\");
       if (!String.IsNullOrEmpty(relFolder)) {
         s += "\\";

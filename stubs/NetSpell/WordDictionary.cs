@@ -22,9 +22,11 @@ namespace NetSpell.SpellChecker.Dictionary {
             Initialized = true;
         }
 
-        // Adds a user word for as long as this dictionary lives; the file is left as it is.
+        // Adds a user word, also to the dictionary file, so it is known at the next start.
         public void Add(string word) {
-            Words.Add(word);
+            if (Words.Add(word)) {
+                File.AppendAllLines(DictionaryFile, new[] { word });
+            }
         }
     }
 }
