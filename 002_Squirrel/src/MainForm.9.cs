@@ -773,20 +773,20 @@ namespace Squirrel
 						shortName			= name2.Substring(pos + 1);
 					}
 				}
-				shortName					+= paramString;
-				// Constructor entries show the type name with its parameter list in place of
-				// "#ctor", so that the link path built next matches the file name buildFileFor
+				// Constructor entries show the type name in place of "#ctor", and the link path built
+				// next takes the parameter list back, so that it matches the file name buildFileFor
 				// produced.
 				name						= name.Replace("#ctor", shortName);
+				shortName					+= paramString;
 
 				string type					= "";
 				string path					= "";
-				getTypeAndFileFromParamString(name, ref type, ref path, saveFolderPath, curSavePath);
+				getTypeAndFileFromParamString(name + paramString, ref type, ref path, saveFolderPath, curSavePath);
 				string[] arr				= fullName.Split(new char[]{'.'}); 
-				// A child is listed only if its name has exactly one more dot-separated segment
-				// than the parent. Example: for parent "A.B", "A.B.C" is kept and "A.B.C.D" is
-				// skipped.
-				if (arr.Length + 1 == type.Split(new char[]{'.'}).Length)
+				// A child is listed only if its name, without its parameter list, has exactly one
+				// more dot-separated segment than the parent. Example: for parent "A.B", "A.B.C" is
+				// kept and "A.B.C.D" is skipped.
+				if (arr.Length + 1 == name.Split(new char[]{'.'}).Length)
 				{
 					string mode				= getModeFromNode(child);
 					int iconIndex			= getIconIndexFromType(child, name[0], mode);
