@@ -18,12 +18,14 @@ using HtmlElementEventArgs = Squirrel.HtmlElementEventArgs;
 public class EditingTests
 {
     // The main window on a fresh documentation folder, with the "Sample library" topic open and its
-    // description holding html. The spelling dictionary is the one the install step put in bin/dic, named
-    // with its full path: the test host runs from the SDK's folder, which has none beside it.
+    // description holding html. The spelling dictionary is a copy of the one the install step put in bin/dic
+    // (Add to dictionary writes into it), named with its full path: the test host runs from the SDK's folder,
+    // which has none beside it.
     static MainForm openTopic(string html)
     {
         MainForm f = Open(MakeDocFolder());
-        Settings.Default.UserSpellDictionary = Path.Combine(Root, "bin", "dic", "en-US");
+        Settings.Default.UserSpellDictionary = Path.Combine(Settings.Default.DocFolder, "words");
+        File.Copy(Path.Combine(Root, "bin", "dic", "en-US.dic"), Settings.Default.UserSpellDictionary + ".dic");
         TreeView tree = Get<TreeView>(f, "menuTreeView");
         tree.SelectedNode = FindNode(tree, "Sample library");
         Application.DoEvents();
@@ -124,6 +126,7 @@ public class EditingTests
             click(spellingMenu(f, "wrnog"), "&Add to dictionary");
             Assert.Empty(misspelled(f));
             Assert.Empty(underlined(f));
+            Assert.Contains("wrnog", File.ReadAllLines(Settings.Default.UserSpellDictionary + ".dic"));
 
             description(f).Document.Body.InnerHtml = "<p>Thiss wrnog text, more.</p>";
             typeSpace(f);
@@ -230,14 +233,20 @@ public class EditingTests
         using (MainForm f = openTopic("<p>See the class here.</p>"))
         {
             select(f, "class");
+            bool[] ok = new bool[3];
             Answer(d =>
             {
                 LinkForm l = (LinkForm)d;
+                ok[0] = Get<Button>(l, "buttonOk").Enabled;
                 Get<RadioButton>(l, "radioButtonDoc").Checked = true;
+                ok[1] = Get<Button>(l, "buttonOk").Enabled;
                 l.comboBoxLinks.SelectedIndex = l.comboBoxLinks.Items.Cast<TextPair>().ToList().FindIndex(t => t.Name == "Widget class");
+                ok[2] = Get<Button>(l, "buttonOk").Enabled;
                 return DialogResult.OK;
             });
             Click(f, "toolStripButtonAddLink_Click");
+            // OK waits for a custom link beyond "http://" or for a topic.
+            Assert.Equal(new[] { false, false, true }, ok);
             Assert.Matches(@"<p>See the <a href=""[^""]*Classes\\Widget.xml"">class</a> here.</p>", html(f));
             Answer(DialogResult.OK);
             Click(f, "saveAll_Click");
@@ -339,9 +348,14 @@ public class EditingTests
     {
         using (MainForm f = openTopic("<p>x</p>"))
         {
+            string widget = Settings.Default.DocFolder + "/Classes/Widget.xml";
+            File.WriteAllText(widget, File.ReadAllText(widget).Replace("A rectangle", "A &lt; B &amp; rectangle"));
             Click(f, "toolStripButtonInsertChildrenList_Click");
             Assert.StartsWith("<table childlist=\"true\"", html(f));
-            Assert.Contains("<a href=\"Classes\\Widget.xml\">Widget class</a></td><td>A rectangle that can be", html(f));
+            Assert.Contains("<a href=\"Classes\\Widget.xml\">Widget class</a></td><td>A &lt; B &amp; rectangle that can be", html(f));
+            Answer(DialogResult.OK);
+            Click(f, "saveAll_Click");
+            Assert.Contains("<descr>A &lt; B &amp; rectangle that can be", File.ReadAllText(Settings.Default.DocFolder + "/Overview.xml"));
         }
     }
 }

@@ -96,6 +96,9 @@ public class EditorJobsTests
         Assert.Contains("<event><mod1>public</mod1><name>Turned</name>", read("Gears_Gear_Turned.xml"));
         Assert.Contains("<link file=\"Gears_Gear_Turn(System.Int32).xml\">", read("Gears_Gear_Turned.xml"));
         Assert.DoesNotContain("System.Object", read("Gears_Gear.xml"));
+        // The class's member list links each member's topic file, constructor included.
+        Assert.Contains("file=\"Gears_Gear_Gear(System.Int32).xml\"><name>Gear(System.Int32)</name>", read("Gears_Gear.xml"));
+        Assert.Contains("file=\"Gears_Gear_Turn(System.Int32).xml\"><name>Turn(System.Int32)</name>", read("Gears_Gear.xml"));
     }
 
     [Fact]

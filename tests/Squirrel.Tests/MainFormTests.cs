@@ -15,12 +15,16 @@ public class MainFormTests
 
     static string[] titles(TreeNode n) { return n.Nodes.Cast<TreeNode>().Select(x => x.Text).ToArray(); }
 
+    // Whether the node properties dialog last answered could be closed with OK as it opened.
+    static bool okAtOpen;
+
     // Fills the node properties dialog: the title, and the file after what the dialog suggests.
     static void answerProperties(string title, string file, bool append)
     {
         Answer(d =>
         {
             PropertiesForm p = (PropertiesForm)d;
+            okAtOpen = Get<Button>(p, "buttonOk").Enabled;
             p.textBoxTitle.Text = title;
             p.textBoxFile.Text = (append ? p.textBoxFile.Text : "") + file;
             return DialogResult.OK;
@@ -57,12 +61,39 @@ public class MainFormTests
             Assert.Contains("Call it as in:", (string)Call(f, "getRawDhtmlText", Get<WebBrowser>(f, "webBrowser2Remarks")));
             Assert.Equal(new[] { "width", "height" }, titles(FindNode(pages, "Parameters")));
             Assert.Equal(new[] { "Widget class" }, titles(FindNode(pages, "See Also")));
-            select(pages, "height");
+            // A right click selects its node before the page tree's menu is built: Down is off for the last parameter.
+            select(pages, "width");
+            TreeNode height = FindNode(pages, "height");
+            Call(f, "fileTreeView_MouseClick", pages, new MouseEventArgs(MouseButtons.Right, 1, height.Bounds.X + 2, height.Bounds.Y + 2, 0));
+            ContextMenuStrip menu = Get<ContextMenuStrip>(f, "fileTreeContextMenu");
+            menu.Close();
+            Assert.Equal("height", pages.SelectedNode.Text);
+            Assert.False(menu.Items[menu.Items.Count - 1].Enabled);
             Assert.Equal("New height.", Get<TextBox>(f, "textBoxParamDescription").Text);
             select(tree, "Widget class");
             select(pages, "[C#] Creating a widget");
             Assert.Contains("w.Resize(10, 20);", Get<TextBox>(f, "textBoxSampleCode").Text);
         }
+    }
+
+    [Fact]
+    public void LoadingAPageChangesNothingAndEmptyFieldsStayEmpty()
+    {
+        string doc = MakeDocFolder();
+        File.WriteAllText(Path.Combine(doc, "Classes/Widget.xml"), read(doc, "Classes/Widget.xml").Replace("type=\"Object\" file=\"\"", "type=\"IShape\" file=\"Widget.Resize.xml\""));
+        using (MainForm f = Open(doc))
+        {
+            TreeView tree = Get<TreeView>(f, "menuTreeView"), pages = Get<TreeView>(f, "fileTreeView");
+            select(tree, "Widget class");
+            select(pages, "IShape");
+            Assert.Equal("IShape", Get<ComboBox>(f, "comboBoxBaseType").Text);
+            // The next topic has an empty modifier where this one has "sealed".
+            select(tree, "Resize method");
+            Assert.NotEqual("sealed", Get<MyComboBox>(f, "comboBoxMethodMod2").Text);
+            select(tree, "Widget class");
+        }
+        Assert.Contains("<base type=\"IShape\" file=\"Widget.Resize.xml\" />", read(doc, "Classes/Widget.xml"));
+        Assert.Contains("<mod2 />", read(doc, "Classes/Widget.Resize.xml"));
     }
 
     [Fact]
@@ -98,6 +129,7 @@ public class MainFormTests
             select(tree, "Widget class");
             answerProperties("Move method", "Widget.Move.xml", true);
             Click(f, "addNode_Click");
+            Assert.False(okAtOpen); // no title yet
             answerProperties("Hide method", "Widget.Hide.xml", true);
             Click(f, "addNodeSibling_Click");
             Assert.Equal(new[] { "Resize method", "Move method", "Hide method" }, titles(FindNode(tree, "Widget class")));

@@ -29,6 +29,7 @@ public class UtilsTests : IDisposable
         Assert.Equal(@"..\c\f.xml", Utils.MakeRelPath(@"C:\a\b", @"C:\a\c\f.xml"));
         Assert.Equal(@"sub\b.xml", Utils.MakeRelPath(@"C:\Docs\", @"C:\Docs\sub\b.xml"));
         Assert.Equal(@"C:\a\img\p.png", Utils.GetAbsPath(@"C:\a\b\x.xml", "../img/p.png"));
+        Assert.Equal(@"C:\img\p.png", Utils.GetAbsPath(@"C:\a\b\x.xml", @"..\..\img\p.png"));
         Assert.Equal(@"C:\a\b\p.png", Utils.GetAbsPath(@"C:\a\b\x.xml", @".\p.png"));
         Assert.Equal("", Utils.GetAbsPath(@"C:\x.xml", "../p.png"));
     }
