@@ -45,9 +45,13 @@ namespace Squirrel
             parent.AppendChild(child);
         }
 
+        /// <summary>
+        /// As AddChildNode: an empty text leaves the element empty.
+        /// </summary>
         public static void SetXmlInnerText(XmlNode elem, string text)
         {
-            elem.InnerText = text;
+            if (!string.IsNullOrEmpty(text))
+                elem.InnerText = text;
         }
 
         /// <summary>

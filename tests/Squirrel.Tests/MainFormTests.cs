@@ -81,6 +81,7 @@ public class MainFormTests
     {
         string doc = MakeDocFolder();
         File.WriteAllText(Path.Combine(doc, "Classes/Widget.xml"), read(doc, "Classes/Widget.xml").Replace("type=\"Object\" file=\"\"", "type=\"IShape\" file=\"Widget.Resize.xml\""));
+        File.WriteAllText(Path.Combine(doc, "Classes/Widget.Resize.xml"), read(doc, "Classes/Widget.Resize.xml").Replace("New width.", ""));
         using (MainForm f = Open(doc))
         {
             TreeView tree = Get<TreeView>(f, "menuTreeView"), pages = Get<TreeView>(f, "fileTreeView");
@@ -94,6 +95,7 @@ public class MainFormTests
         }
         Assert.Contains("<base type=\"IShape\" file=\"Widget.Resize.xml\" />", read(doc, "Classes/Widget.xml"));
         Assert.Contains("<mod2 />", read(doc, "Classes/Widget.Resize.xml"));
+        Assert.Contains("<parameter name=\"width\" type=\"int\" />", read(doc, "Classes/Widget.Resize.xml"));
     }
 
     [Fact]
