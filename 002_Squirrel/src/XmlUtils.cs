@@ -16,8 +16,7 @@ namespace Squirrel
         public static void AddChildNode(XmlNode parent, string name, string text)
         {
             XmlElement elem = parent.OwnerDocument.CreateElement(name);
-            if (!string.IsNullOrEmpty(text))
-                elem.InnerText = text;
+            SetXmlInnerText(elem, text);
             parent.AppendChild(elem);
         }
 
@@ -46,7 +45,7 @@ namespace Squirrel
         }
 
         /// <summary>
-        /// As AddChildNode: an empty text leaves the element empty.
+        /// An empty text leaves the element empty.
         /// </summary>
         public static void SetXmlInnerText(XmlNode elem, string text)
         {
