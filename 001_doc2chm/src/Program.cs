@@ -323,6 +323,7 @@ namespace doc2chm
                 Console.WriteLine("Compiling help project failed.");
                 ret = 4;
             }
+            p.Dispose();
             #endregion
 
             if (ret == 0)
@@ -451,9 +452,9 @@ namespace doc2chm
             cleanupFolders(rootFolder);
             Console.WriteLine("...done.");
 
-            m_allCssFiles.Clear();
+            m_allCssFiles?.Clear();
             m_allCssFiles = null;
-            m_allHtmlFiles.Clear();
+            m_allHtmlFiles?.Clear();
             m_allHtmlFiles = null;
         }
 
@@ -479,10 +480,10 @@ namespace doc2chm
         {
             if (checkedFilePath.EndsWith(".html"))
             {
-                checkedFilePath = makeNewExt(checkedFilePath, ".xml");
-                checkedFilePath = checkedFilePath.Replace('/', '\\');
+                string xmlFilePath = makeNewExt(checkedFilePath, ".xml");
+                xmlFilePath = xmlFilePath.Replace('/', '\\');
 
-                if (inMenu(checkedFilePath.Replace(rootFolder.Replace('/', '\\') + "\\", "")))
+                if (inMenu(xmlFilePath.Replace(rootFolder.Replace('/', '\\') + "\\", "")))
                     return true;
             }
 
@@ -577,7 +578,7 @@ namespace doc2chm
 
             while (relPath_path.StartsWith(".."))
             {
-                relPath_path = relPath_path.Substring(2);
+                relPath_path = relPath_path.Substring(2).TrimStart('\\');
                 int ind = basePath.LastIndexOf('\\');
                 if (ind == -1)
                     return "";
@@ -699,7 +700,7 @@ namespace doc2chm
 
         static bool isFileSubservient(string filePath)
         {
-            filePath = filePath.ToLower();
+            filePath = Path.GetFullPath(filePath).ToLower();
             string[] subservientFiles = { m_xslFilePath, m_chmOutFilePath, m_htmlTemplateFile, m_xslForMenuPath, m_docFolderPath + "\\" + constMenuXmlFileName, m_docFolderPath + "\\" + constTypesXmlFileName };
             foreach (string s in subservientFiles)
             {
@@ -985,7 +986,10 @@ namespace doc2chm
                         sw.Close();
                     }
                 }
-                catch (Exception) { }
+                catch (Exception e)
+                {
+                    Console.WriteLine("Can't write file \"" + aFilePath + "\". Exception message:" + Environment.NewLine + e.Message);
+                }
             }
         }
 
@@ -1011,7 +1015,7 @@ namespace doc2chm
             s = s.Trim(new char[] { '"' });
 
 
-            if (s[0] == '/')
+            if (s[0] == '/' || s.IndexOf(':') != -1) // site-absolute or external URL
                 return m.Value;
 
             if (s.StartsWith("./") || s.StartsWith(@".\"))
@@ -1095,7 +1099,7 @@ namespace doc2chm
             if (s.EndsWith(".xml\""))
             {
                 s = Regex.Replace(s, @"href\s*=\s*", "");
-                s = s.Trim(new char[] { '"' });
+                s = s.Trim(new char[] { '"' }).Replace('/', '\\');
 
 
                 string sRelativePath = s;

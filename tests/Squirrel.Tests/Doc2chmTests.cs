@@ -17,11 +17,12 @@ public class Doc2chmTests : IDisposable
         Directory.CreateDirectory(Path.Combine(doc, "Sub"));
         Directory.CreateDirectory(Path.Combine(doc, "Unused"));
         write("_Menu.xml", "<menu><node title=\"Intro\" file=\"Intro.xml\"><node title=\"Page\" file=\"Sub\\Page.xml\" /></node><node title=\"Other\" file=\"Other.xml\" /></menu>");
-        write("Intro.xml", topic("Intro", "<p><link file=\"Sub\\Page.xml\"><text>page</text></link> <link file=\"data.xml\"><text>data</text></link><img src=\"pic.png\" /></p>"));
-        write("Sub/Page.xml", topic("Page", "<p><link file=\"..\\Intro.xml\"><text>back</text></link></p>"));
+        write("Intro.xml", topic("Intro", "<p><link file=\"Sub\\Page.xml\"><text>page</text></link> <link file=\"data.xml\"><text>data</text></link> <link file=\"guide.html\"><text>guide</text></link><img src=\"pic.png\" /></p>"));
+        write("Sub/Page.xml", topic("Page", "<p><link file=\"..\\Intro.xml\"><text>back</text></link> <link file=\"../Intro.xml\"><text>up</text></link></p>"));
         write("Other.xml", topic("Other", "<p><text>other</text></p>"));
         write("data.xml", "<data />");
         write("pic.png", "png");
+        write("guide.html", "<html><body>an original page</body></html>");
         write("old.htm", "<html><body>nothing links here</body></html>");
         write("Unused/note.txt", "note");
     }
@@ -58,6 +59,8 @@ public class Doc2chmTests : IDisposable
     [Fact]
     public void Html_MakesPagesFromTemplateWithMenu_LinksToPages_DropsUnlinkedFiles()
     {
+        string container = Path.Combine(doc, "_Html2PilotsTemplate.htm");
+        File.WriteAllText(container, File.ReadAllText(container).Replace("</head>", "<link href=\"http://example.com/site.css\" rel=\"stylesheet\">\n</head>"));
         string o = html();
         string intro = File.ReadAllText(Path.Combine(o, "Intro.html"));
         string page = File.ReadAllText(Path.Combine(o, "Sub", "Page.html"));
@@ -70,12 +73,25 @@ public class Doc2chmTests : IDisposable
         Assert.Contains("<a href=\"Sub/Page.html\">page</a>", intro);
         Assert.Contains("<a href=\"data.xml\">data</a>", intro);
         Assert.Contains("<a href=\"../Intro.html\">back</a>", page);
+        Assert.Contains("<a href=\"../Intro.html\">up</a>", page);
+        // an external URL in the container is left as it is on a page in a subfolder
+        Assert.Contains("<link href=\"http://example.com/site.css\"", page);
         // linked files stay, the rest and the emptied folder go
-        foreach (string kept in new[] { "Other.html", "data.xml", "pic.png", "_TemplateMSDN_files/msdn.css", "_Html2PilotsTemplate_files/container.css" })
+        foreach (string kept in new[] { "Other.html", "guide.html", "data.xml", "pic.png", "_TemplateMSDN_files/msdn.css", "_Html2PilotsTemplate_files/container.css" })
             Assert.True(File.Exists(Path.Combine(o, kept)), kept);
         foreach (string gone in new[] { "Intro.xml", "old.htm", "_TemplateMSDN.xsl", "Unused/note.txt" })
             Assert.False(File.Exists(Path.Combine(o, gone)), gone);
         Assert.False(Directory.Exists(Path.Combine(o, "Unused")));
+    }
+
+    [Fact]
+    public void Html_FolderOfTopicPagesOnly()
+    {
+        string only = Directory.CreateDirectory(Path.Combine(tmp, "only")).FullName, o;
+        File.Copy(Path.Combine(doc, "Other.xml"), Path.Combine(only, "Other.xml"));
+        File.WriteAllText(Path.Combine(only, "_Menu.xml"), "<menu><node title=\"Other\" file=\"Other.xml\" /></menu>");
+        Assert.Equal(0, run(out o, "-h", only, "Test", Path.Combine(doc, "_TemplateMSDN_HTML2Pilots.xsl"), "Other.xml", Path.Combine(tmp, "out"), Path.Combine(doc, "_Html2PilotsTemplate.htm"), Path.Combine(doc, "_TemplateMenu.xsl")));
+        Assert.True(File.Exists(Path.Combine(tmp, "out", "Other.html")));
     }
 
     [Fact]
