@@ -98,6 +98,8 @@ namespace Squirrel {
 
             brSelect.Dispose();
             bmpDef.Dispose();
+            gr.Dispose();
+            bmp.Dispose();
         }
 
         ////get a snapshot of item if it would be drawn by default rendering
@@ -244,7 +246,8 @@ namespace Squirrel {
         public void RestoreRememberedItems() {
             if (m_SavedItems != null) {
                 int c = m_SavedItems.Length;
-                for (int i = 0; i < c; i++) {
+                // Each entry goes in at the top, so the last one goes first to keep the saved order.
+                for (int i = c - 1; i >= 0; i--) {
                     object o = findItemWithText(m_SavedItems[i]);
                     if (o != null) {
                         Items.Insert(0, o);

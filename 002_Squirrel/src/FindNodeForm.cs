@@ -27,8 +27,16 @@ namespace Squirrel
             // Search only when no matches are cached, so repeated clicks step through the same
             // list. The text is a case-insensitive regular expression, so "a.c" also matches
             // "abc".
-            if (nodes.Count == 0)
-                findTreeNode(SearchString, parentTree.Nodes);//find
+            try
+            {
+                if (nodes.Count == 0)
+                    findTreeNode(SearchString, parentTree.Nodes);//find
+            }
+            catch (ArgumentException ex) // not a valid regular expression
+            {
+                MessageBox.Show(ex.Message, "Find nodes...", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
 
             if (nodes.Count == 0)
             {

@@ -57,9 +57,8 @@ namespace Squirrel
             set 
             { 
                 // Setting the text raises TextChanged, which resolves the path against m_BaseDir,
-                // so set BaseDir first; the next line then stores the value as given.
+                // so set BaseDir first.
                 textBoxImgPath.Text = value;
-                m_ImgFullPath = value;
             }
         }
 

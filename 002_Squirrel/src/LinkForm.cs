@@ -160,9 +160,12 @@ namespace Squirrel
             dlg.InitialDirectory = Properties.Settings.Default.DocFolder;
             if (dlg.ShowDialog() == DialogResult.OK)
             {
-                // Drops the DocFolder part and a leading backslash, so "C:\Docs\a\b.htm" with
-                // DocFolder "C:\Docs" becomes "a\b.htm".
-                textBoxCustomLink.Text = dlg.FileName.Replace(Properties.Settings.Default.DocFolder, "");
+                // Drops a leading DocFolder part, in any case, and a leading backslash, so
+                // "C:\Docs\a\b.htm" with DocFolder "C:\Docs" becomes "a\b.htm".
+                string docFolder = Properties.Settings.Default.DocFolder;
+                textBoxCustomLink.Text = dlg.FileName;
+                if (docFolder.Length > 0 && dlg.FileName.StartsWith(docFolder, StringComparison.OrdinalIgnoreCase))
+                    textBoxCustomLink.Text = dlg.FileName.Substring(docFolder.Length);
                 if (textBoxCustomLink.Text.StartsWith("\\"))
                     textBoxCustomLink.Text = textBoxCustomLink.Text.Substring(1);
             }

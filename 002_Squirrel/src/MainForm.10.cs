@@ -30,14 +30,14 @@ namespace Squirrel
                     {
                         // Text that follows a code snippet starts a new paragraph, so it does not
                         // run on from the snippet.
-                        description += "<p><text>" + node.InnerText.Replace(System.Environment.NewLine, "<br />") + "</text></p>";
+                        description += "<p><text>" + System.Security.SecurityElement.Escape(node.InnerText).Replace(System.Environment.NewLine, "<br />") + "</text></p>";
                         bWasCodeJustBefore = false;
                     }
                     else
                     {
                         // Each line break splits the text into separate text elements, e.g.
                         // "a\r\nb" becomes "<text>a</text><br /><text>b</text>".
-                        description += "<text>" + node.InnerText.Replace(System.Environment.NewLine, "</text><br /><text>") + "</text>";
+                        description += "<text>" + System.Security.SecurityElement.Escape(node.InnerText).Replace(System.Environment.NewLine, "</text><br /><text>") + "</text>";
                     }
                 }
                 else if (name == "para")
@@ -72,6 +72,9 @@ namespace Squirrel
                 else if (name == "list")
                 {
                     string type2 = XmlUtils.GetElementAttributeValue(node, "type");
+                    // A bullet or numbered list inside a table cell has list items, not rows.
+                    bool bWasInTable = bWeAreInTable;
+                    bWeAreInTable = false;
                     if (type2 == "bullet")
                     {
                         description += "<ul>" + getDescriptionFromNode(node, false, saveFolderPath, curSavePath) + "</ul>";
@@ -89,6 +92,7 @@ namespace Squirrel
                         description += "<table>" + getDescriptionFromNode(node, false, saveFolderPath, curSavePath) + "</table>";
                         bWeAreInTable = oldbWeAreInTable;
                     }
+                    bWeAreInTable = bWasInTable;
 
                 }
                 else if (name == "listheader")

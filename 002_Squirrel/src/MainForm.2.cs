@@ -330,10 +330,9 @@ namespace Squirrel
      
      private void changeXmlNodeLink(XmlNode xmlNode, bool bNeedLower, String searchLink, String replaceLink, String oldTitle, String newTitle)
      {
-       // When only a case-insensitive match was found, the lower-cased search text is used for
-       // Replace; this matches the stored attribute only where that attribute is itself
-       // lower-case.
-       String sLink = bNeedLower ? searchLink.ToLower() : searchLink;
+       // When only a case-insensitive match was found, the stored attribute, which equals the
+       // search text but for case, is what Replace looks for.
+       String sLink = bNeedLower ? xmlNode.Attributes["file"].Value : searchLink;
        // file attribute
        xmlNode.Attributes["file"].Value = xmlNode.Attributes["file"].Value.Replace(sLink, replaceLink);
        // title - different in different tags
@@ -485,13 +484,13 @@ namespace Squirrel
      
      private void updateDhtmlBase(WebBrowser b)
      {
-       // Only an editor whose page never loaded gets its base href set, so relative image and link
-       // paths resolve against the documentation folder.
-       if(b.Document.Body == null) // the page was never loaded  
+       // A loaded page gets its base href set anew, so relative image and link paths resolve
+       // against the documentation folder; a page with no base element is left as it is.
+       if(b.Document.Body != null) // the page was loaded
        {
          String curFileDir = Properties.Settings.Default.DocFolder;
-         HtmlElement head = b.Document.GetElementsByTagName("base")[0];
-         head.SetAttribute("href", (curFileDir + "\\"));
+         foreach(HtmlElement head in b.Document.GetElementsByTagName("base"))
+           head.SetAttribute("href", (curFileDir + "\\"));
        }
      }
 

@@ -580,9 +580,9 @@ namespace Squirrel
 				{
 					ct.Text = s;
 				}
-				// Entries are keyed by the combo box's hash code. The value stored is the combo
-				// text, not the text written to the control.
-				updateLastComboboxValue(cb.GetHashCode(), cb.Text);
+				// Entries are keyed by the combo box's hash code. The value stored is the text
+				// written to the control, which the next selection compares with.
+				updateLastComboboxValue(cb.GetHashCode(), s);
 			}
 		}
 

@@ -70,7 +70,7 @@ partial class MainForm : Form
         {
           // The fallback puts the right panel at its minimum width by measuring from the right
           // edge of the container.
-          splitContainer2.SplitterDistance = splitContainer2.Width - splitContainer2.Panel2MinSize;
+          splitContainer2.SplitterDistance = splitContainer2.Width - splitContainer2.Panel2MinSize - splitContainer2.SplitterWidth;
         }
         catch (Exception)
         { }

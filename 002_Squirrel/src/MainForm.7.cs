@@ -162,7 +162,8 @@ namespace Squirrel
 				if (p > -1)
 				{
 					s = s.Substring(0, p);
-					s = s.Replace(Properties.Settings.Default.DocFolder, "");
+					if (s.StartsWith(Properties.Settings.Default.DocFolder))
+						s = s.Substring(Properties.Settings.Default.DocFolder.Length);
 					if (s.StartsWith("\\"))
 						s = s.Substring(1);
 				}
@@ -876,12 +877,13 @@ namespace Squirrel
 		}
 
 		/// <summary>
-		/// Angle brackets are escaped so that pasteHTML inserts the clipboard text as literal text
-		/// and not as markup. Only CRLF pairs become line breaks.
+		/// Ampersands and angle brackets are escaped so that pasteHTML inserts the clipboard text
+		/// as literal text and not as markup. Only CRLF pairs become line breaks.
 		/// </summary>
 		private string getClipbordPlainText()
 		{
 			string s = Clipboard.GetText();
+			s = s.Replace("&", "&amp;");
 			s = s.Replace("<", "&lt;");
 			s = s.Replace(">", "&gt;");
 			s = s.Replace("\r\n", "<br/>");

@@ -81,13 +81,12 @@ namespace Squirrel {
 
         private void SpellingObj_MisspelledWord(object sender, SpellingEventArgs e) {
             // Each distinct word is underlined once, since Underline already marks all of its
-            // occurrences. Checking resumes at the next word index only in this branch. For a
-            // repeated word the handler does not restart the check.
+            // occurrences. Checking resumes at the next word index, after a repeated word too.
             if (!misspelledWords.Contains(e.Word)) {
                 Underline(e);
                 misspelledWords.Add(e.Word);
-                SpellingObj.SpellCheck(e.WordIndex + 1);
             }
+            SpellingObj.SpellCheck(e.WordIndex + 1);
         }
 
         private void Underline(SpellingEventArgs e) {
@@ -163,6 +162,7 @@ namespace Squirrel {
                 segment = item2 as IHighlightSegment;
                 ihrService.RemoveSegment(segment);
             }
+            segments.Clear();
             misspelledWords.Clear();
 
             clearSpellingObj();

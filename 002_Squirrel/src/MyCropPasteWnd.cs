@@ -25,7 +25,7 @@ namespace Squirrel {
             public int cbSize;
             public RECT rcItem;
             public RECT rcButton;
-            public IntPtr stateButton;
+            public int stateButton;
             public IntPtr hwndCombo;
             public IntPtr hwndEdit;
             public IntPtr hwndList;

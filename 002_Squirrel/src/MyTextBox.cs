@@ -14,6 +14,7 @@ namespace Squirrel {
         private string m_Hint = null;
         private string m_InternalText;
         private Font m_Font;
+        private Font m_HintFont;
         private Color m_TextColor = Color.Black;
         private Color m_HintColor = Color.Gray;
 
@@ -143,10 +144,11 @@ namespace Squirrel {
                 Text = m_Hint;
                 ForeColor = m_HintColor;
                 m_InternalText = "";
-                // Built from m_Font, the font captured at construction, so repeated calls never
-                // stack styles.
-                System.Drawing.Font f = new Font(m_Font, System.Drawing.FontStyle.Italic);
-                this.Font = f;
+                // Built once from m_Font, the font captured at construction, so repeated calls
+                // neither stack styles nor make a new font each time.
+                if (m_HintFont == null)
+                    m_HintFont = new Font(m_Font, System.Drawing.FontStyle.Italic);
+                this.Font = m_HintFont;
             }
             else {
                 ForeColor = m_TextColor;
@@ -172,6 +174,7 @@ namespace Squirrel {
         private string m_Hint = null;
         private string m_InternalText;
         private Font m_Font;
+        private Font m_HintFont;
         private Color m_TextColor = Color.Black;
         private Color m_HintColor = Color.Gray;
 
@@ -308,8 +311,9 @@ namespace Squirrel {
                 Text = m_Hint;
                 ForeColor = m_HintColor;
                 m_InternalText = "";
-                System.Drawing.Font f = new Font(m_Font, System.Drawing.FontStyle.Italic);
-                this.Font = f;
+                if (m_HintFont == null)
+                    m_HintFont = new Font(m_Font, System.Drawing.FontStyle.Italic);
+                this.Font = m_HintFont;
             }
             else {
                 ForeColor = m_TextColor;

@@ -135,7 +135,7 @@ namespace Squirrel
         public static string NLRemoveEvaluator(Match m)
         {
             string strResult = m.Value;
-            strResult = Regex.Replace(strResult, "\n|\n\r", "");
+            strResult = Regex.Replace(strResult, "\r\n|\n\r|\n|\r", "");
             return strResult;
         }
 
@@ -251,8 +251,8 @@ namespace Squirrel
 
         /// <summary>
         /// Snippet contents are fully decoded because they end up inside CDATA. Outside snippets,
-        /// &amp;nbsp;, &amp;lt; and &amp;gt; become numeric references, and other named entities
-        /// are decoded to characters.
+        /// &amp;nbsp;, &amp;lt;, &amp;gt; and &amp;amp; become numeric references, and other named
+        /// entities are decoded to characters.
         /// </summary>
         public static string SpecHTMLEvaluator(Match m)
         {
@@ -266,6 +266,8 @@ namespace Squirrel
                     return "&#060;";
                 case "&gt;":
                     return "&#062;";
+                case "&amp;":
+                    return "&#038;";
                 default:
                     return HttpUtility.HtmlDecode(m.Value);
             }
@@ -503,15 +505,15 @@ namespace Squirrel
 
         /// <summary>
         /// Rewrites each image src so it is relative to DocFolder and uses forward slashes.
-        /// Relative sources are resolved against DocFolder\curdir. The pattern only matches a src
-        /// that is followed by "\" /&gt;".
+        /// Relative sources are resolved against DocFolder\curdir. Only the src value is taken,
+        /// whatever attributes follow it.
         /// </summary>
         public static string ProcessImages(string xml, string curdir)
         {
             _curImgDir = Properties.Settings.Default.DocFolder;
             if (!String.IsNullOrEmpty(curdir))
                 _curImgDir = Properties.Settings.Default.DocFolder + "\\" + curdir;
-            xml = Regex.Replace(xml, @"(?<=<img.+?src="")(.+?)(?=""\s/>)", imgSrcEvaluator, RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            xml = Regex.Replace(xml, @"(?<=<img.+?src="")([^""]+)(?="")", imgSrcEvaluator, RegexOptions.IgnoreCase | RegexOptions.Singleline);
             return xml;
         }
 

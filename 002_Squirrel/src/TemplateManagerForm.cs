@@ -124,7 +124,7 @@ namespace Squirrel
             // 275, so items are removed until the bottom is at most 257.
             listBoxTemplateNames.Height = (buttonAdd.Top - 7);
 
-            while (listBoxTemplateNames.Bottom > buttonAdd.Top)
+            while (listBoxTemplateNames.Bottom > buttonAdd.Top && listBoxTemplateNames.Height > listBoxTemplateNames.ItemHeight)
                 listBoxTemplateNames.Height -= listBoxTemplateNames.ItemHeight;
 
         }

@@ -145,8 +145,10 @@ namespace Squirrel
         private void enableOK()
         {            
             // Both text boxes raise this handler. Typing in either one recomputes OK from text
-            // length alone and replaces the type check made by setInfo.
+            // length, and setInfo's type check still has the last word.
             buttonOk.Enabled = (textBoxName.Text.Length > 0) && (textBoxPath.Text.Length > 0);
+            if (buttonOk.Enabled)
+                setInfo(textBoxPath.Text);
         }
 
         private void setInfo(string templatePath)

@@ -122,6 +122,7 @@ namespace Squirrel {
               if (n > 0) {
                 svnPath = keyValue.Substring(0, n + 4);
               }
+              key1.Close();
             }
           }
           if (!File.Exists(svnPath)) {
@@ -157,6 +158,7 @@ namespace Squirrel {
             while (!p.HasExited) {
               Application.DoEvents();
             }
+            p.Dispose();
           }
           if (m_svnFilesToDel.Count > 0) {
             String pars = "/command:remove /path:\"" + svnMakePathString(m_svnFilesToDel, "*") + "\" /quiet:1 /closeonend:1 /logmsg:\"DocumentEditor: Delete file(s).\" /notempfile";
@@ -166,6 +168,7 @@ namespace Squirrel {
             while (!p.HasExited) {
               Application.DoEvents();
             }
+            p.Dispose();
           }
         } else {
           foreach (string s in m_svnFilesToDel) {
@@ -402,8 +405,9 @@ namespace Squirrel {
       }
 
       string s = destPath + "\\" + relFolder;
-      // This collapses a doubled separator, as after a root folder such as "C:\".
-      s = s.Replace("\\\\", "\\");
+      // This collapses a doubled separator, as after a root folder such as "C:\"; the leading
+      // one of a network share path ("\\\\server") stays.
+      s = s.Substring(0, 1) + s.Substring(1).Replace("\\\\", "\\");
       if (!String.IsNullOrEmpty(relFolder)) {
         s += "\\";
       }
@@ -454,7 +458,7 @@ namespace Squirrel {
           // after the opening tag, with only whitespace allowed between them. Surrounding quotes
           // and spaces are trimmed from the result. "Unnamed" is returned when the file is missing
           // or the comment is not found.
-          System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(text, "<" + pattern + "[^>]+>\\s*<!--\\s+name:(.+?)\\s-->", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
+          System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(text, "<" + pattern + "[^>]*>\\s*<!--\\s+name:(.+?)\\s-->", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
           if (m.Success) {
             templateName = m.Groups[1].Value;
             templateName = templateName.Trim(new char[] { '\"', ' ' });
@@ -487,7 +491,7 @@ namespace Squirrel {
       using (StreamReader sr = new StreamReader(templatePath)) {
         string text = sr.ReadToEnd();
         sr.Close();
-        System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(text, "<html[^>]+>\\s*<!--\\s+name:(.+?)\\s-->", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
+        System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(text, "<html[^>]*>\\s*<!--\\s+name:(.+?)\\s-->", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
         if (m.Success) {
           int p = m.Groups[1].Index;
           int l = m.Groups[1].Value.Length;
@@ -496,7 +500,7 @@ namespace Squirrel {
           // tag. When the tag itself is missing, the file is not rewritten.
           newText = text.Substring(0, p) + templateName + text.Substring(p + l);
         } else {
-          m = System.Text.RegularExpressions.Regex.Match(text, "<html[^>]+>", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
+          m = System.Text.RegularExpressions.Regex.Match(text, "<html[^>]*>", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
           if (m.Success) {
             int p = m.Groups[0].Index;
             int l = m.Groups[0].Length;
@@ -570,7 +574,7 @@ namespace Squirrel {
 
     public static string RegRead(string folder, string varName, string defVal) {
       string val = (string) Registry.GetValue("HKEY_LOCAL_MACHINE\\Software\\Fabrikam Soft\\" + folder, varName, defVal);
-      return val;
+      return val ?? defVal;
     }
 
     public static void RegWrite(string folder, string varName, string val) {

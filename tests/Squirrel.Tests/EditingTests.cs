@@ -89,11 +89,12 @@ public class EditingTests
     [Fact]
     public void MisspelledWordIsUnderlinedAndItsMenuReplacesItWithASuggestion()
     {
-        using (MainForm f = openTopic("<p>The wrnog word, wrnog again.</p>"))
+        using (MainForm f = openTopic("<p>The wrnog word, wrnog again, a baddd one.</p>"))
         {
             typeSpace(f);
-            Assert.Equal(new[] { "wrnog" }, misspelled(f));
-            Assert.Equal(new[] { "wrnog", "wrnog" }, underlined(f));
+            // the check goes on past a word it has already found
+            Assert.Equal(new[] { "wrnog", "baddd" }, misspelled(f));
+            Assert.Equal(new[] { "wrnog", "wrnog", "baddd" }, underlined(f));
 
             // Another page of the topic and back: the word is found again.
             TreeView pages = Get<TreeView>(f, "fileTreeView");
@@ -101,12 +102,12 @@ public class EditingTests
             pages.SelectedNode = pages.Nodes[1];
             pages.SelectedNode = title;
             Application.DoEvents();
-            Assert.Equal(new[] { "wrnog" }, misspelled(f));
+            Assert.Equal(new[] { "wrnog", "baddd" }, misspelled(f));
 
             ToolStripMenuItem spelling = spellingMenu(f, "wrnog");
             Assert.Contains("wrong", spelling.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
             click(spelling, "wrong");
-            Assert.Equal("<p>The wrong word, wrnog again.</p>", html(f));
+            Assert.Equal("<p>The wrong word, wrnog again, a baddd one.</p>", html(f));
             Assert.Null(spellingMenu(f, "The"));
         }
     }
@@ -122,6 +123,8 @@ public class EditingTests
             click(spellingMenu(f, "Thiss"), "&Ignore");
             Assert.Equal(new[] { "wrnog" }, misspelled(f));
             Assert.Equal(new[] { "wrnog" }, underlined(f));
+            // the segments taken off are forgotten
+            Assert.Single(Get<ArrayList>(f, "segments"));
 
             click(spellingMenu(f, "wrnog"), "&Add to dictionary");
             Assert.Empty(misspelled(f));
@@ -264,14 +267,18 @@ public class EditingTests
             IHTMLTxtRange caret = select(f, "Dot");
             caret.collapse(false);
             caret.select();
+            string fullPath = null;
             Answer(d =>
             {
                 ImgForm i = (ImgForm)d;
-                Get<TextBox>(i, "textBoxImgPath").Text = "dot.png";
+                i.ImgPath = "dot.png";
+                fullPath = i.ImgFullPath;
                 i.ImgAlt = "a dot";
                 return DialogResult.OK;
             });
             Click(f, "toolStripButtonAddImg_Click");
+            // A relative path given to the dialog is resolved against its folder.
+            Assert.Equal(doc.Replace('/', '\\') + "\\dot.png", fullPath);
             Assert.Matches(@"<p>Dot<img src=""[^""]*dot.png"" alt=""a dot"" border=""0"">: </p>", html(f));
             Assert.Single(Directory.GetFiles(doc, "*.png"));
             Answer(DialogResult.OK);

@@ -19,7 +19,7 @@ public class EditorJobsTests
 <example>Turning:<code>g.Turn(2);</code></example><seealso cref=""P:Gears.Gear.Teeth""/></member>
 <member name=""P:Gears.Gear.Teeth""><summary>Tooth count.</summary><value cref=""T:System.Int32"">Count.</value></member>
 <member name=""E:Gears.Gear.Turned""><summary>After <see cref=""M:Gears.Gear.Turn(System.Int32)""/>.</summary></member>
-<member name=""F:Gears.Gear.MaxTeeth""><summary>Most teeth.</summary></member>
+<member name=""F:Gears.Gear.MaxTeeth""><summary>Most teeth: &lt; 100 &amp; even.</summary></member>
 <member name=""M:Evil.Run(..\..\..\x)""><summary>Outside.</summary></member>
 </members></doc>";
 
@@ -92,6 +92,7 @@ public class EditorJobsTests
         Assert.Contains("<property access=\"full\"><mod1>public</mod1><name>Teeth</name>", read("Gears_Gear_Teeth.xml"));
         Assert.Contains("<return type=\"System.Int32\">", read("Gears_Gear_Teeth.xml"));
         Assert.Contains("<variable><mod1>public</mod1><name>MaxTeeth</name>", read("Gears_Gear_MaxTeeth.xml"));
+        Assert.Contains("<text>Most teeth: &lt; 100 &amp; even.</text>", read("Gears_Gear_MaxTeeth.xml"));
         // A cref to an imported member links its topic file; one to a System type links nothing.
         Assert.Contains("<event><mod1>public</mod1><name>Turned</name>", read("Gears_Gear_Turned.xml"));
         Assert.Contains("<link file=\"Gears_Gear_Turn(System.Int32).xml\">", read("Gears_Gear_Turned.xml"));

@@ -221,11 +221,16 @@ public class MainFormTests
                 find.SearchString = "nothing like it";
                 Answer(DialogResult.OK);
                 Call(find, "findButton_Click", find, System.EventArgs.Empty);
+                find.SearchString = "oak(";
+                Answer(DialogResult.OK);
+                Call(find, "findButton_Click", find, System.EventArgs.Empty);
                 return DialogResult.Cancel;
             });
             Click(f, "findNode_Click");
             Assert.Equal("Resize method", Get<TreeView>(f, "menuTreeView").SelectedNode.Text);
-            Assert.Equal("No tree nodes found.", Messages.Last());
+            Assert.Equal("No tree nodes found.", Messages[Messages.Count - 2]);
+            // text that is no regular expression is said to be so
+            Assert.Contains("oak(", Messages.Last());
         }
     }
 
@@ -249,6 +254,7 @@ public class MainFormTests
         File.WriteAllText(Path.Combine(other, "_Menu.xml"), "<menu><node title=\"Other topic\" file=\"Overview.xml\" /></menu>");
         using (MainForm f = Open(MakeDocFolder()))
         {
+            select(Get<TreeView>(f, "menuTreeView"), "Resize method");
             Answer(d =>
             {
                 Get<FolderBrowserDialog>(d, "owner").SelectedPath = other;
@@ -258,6 +264,8 @@ public class MainFormTests
             TreeView tree = Get<TreeView>(f, "menuTreeView");
             Assert.Equal(other, Settings.Default.DocFolder);
             Assert.Equal(new[] { "Other topic" }, titles(tree.Nodes[0]));
+            // the page loaded in the editor resolves its paths in the new folder
+            Assert.StartsWith("<html><base href=\"" + other + "\\\">", Get<WebBrowser>(f, "webBrowser1Description").DocumentText);
         }
     }
 

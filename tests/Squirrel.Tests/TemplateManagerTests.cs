@@ -47,6 +47,19 @@ public class TemplateManagerTests : IDisposable
             Assert.Equal(new[] { "Topics" }, names(list));
             Assert.Contains("<h1>Topic Title</h1>", preview.DocumentText);
 
+            // A file that is no template keeps OK off, the name typed after it too.
+            File.WriteAllText(dir + "/wrong.xsl", "<x />");
+            bool okForWrong = true;
+            Answer(p =>
+            {
+                Get<TextBox>(p, "textBoxPath").Text = dir + "\\wrong.xsl";
+                Get<TextBox>(p, "textBoxName").Text = "Wrong";
+                okForWrong = Get<Button>(p, "buttonOk").Enabled;
+                return DialogResult.Cancel;
+            });
+            Get<Button>(f, "buttonAdd").PerformClick();
+            Assert.False(okForWrong);
+
             // Add goes through the properties dialog, filled in and accepted.
             Answer(p =>
             {

@@ -48,6 +48,9 @@ public class UtilsTests : IDisposable
         string htm = write("t.htm", "<html lang=\"en\"><body><!-- file --></body></html>");
         Utils.SetTemplateNameInFile(htm, "Site");
         Assert.Equal("Site", Utils.GetTemplateNameFromFile(htm));
+        string plain = write("p.htm", "<html><body><!-- file --></body></html>");
+        Utils.SetTemplateNameInFile(plain, "Plain page");
+        Assert.Equal("Plain page", Utils.GetTemplateNameFromFile(plain));
         Assert.Equal("Unnamed", Utils.GetTemplateNameFromFile(Path.Combine(dir, "missing.xsl")));
     }
 
