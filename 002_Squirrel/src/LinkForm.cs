@@ -160,8 +160,8 @@ namespace Squirrel
             dlg.InitialDirectory = Properties.Settings.Default.DocFolder;
             if (dlg.ShowDialog() == DialogResult.OK)
             {
-                // Drops a leading DocFolder part, in any case, and a leading backslash, so
-                // "C:\Docs\a\b.htm" with DocFolder "C:\Docs" becomes "a\b.htm".
+                // Drops a leading DocFolder part, whatever its letter case, and a leading
+                // backslash, so "C:\Docs\a\b.htm" with DocFolder "C:\Docs" becomes "a\b.htm".
                 string docFolder = Properties.Settings.Default.DocFolder;
                 textBoxCustomLink.Text = dlg.FileName;
                 if (docFolder.Length > 0 && dlg.FileName.StartsWith(docFolder, StringComparison.OrdinalIgnoreCase))
