@@ -13,19 +13,19 @@ namespace doc2chm
         {
             string Directory1 = x.ToString();
             string Directory2 = y.ToString();
-            int Admit1;
-            int Admit2;
+            int depth1;
+            int depth2;
 
             // Empty entries are dropped, so leading, trailing or doubled separators do not change
             // the depth.
-            Admit1 = Directory1.Split(
+            depth1 = Directory1.Split(
                 new char[] { Path.DirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries).Length;
-            Admit2 = Directory2.Split(
+            depth2 = Directory2.Split(
                 new char[] { Path.DirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries).Length;
 
             // Negating the comparison puts deeper paths first, so a child folder sorts ahead of
             // its parent, e.g. depth 3 before depth 2.
-            return (-Admit1.CompareTo(Admit2));
+            return (-depth1.CompareTo(depth2));
         }
     }
 }

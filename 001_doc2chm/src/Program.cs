@@ -280,7 +280,7 @@ namespace doc2chm
         {
             Console.WriteLine("Building HHP file...");
             string docName = Path.GetFileNameWithoutExtension(m_chmOutFilePath);
-            string arg1 = makeHhpFile(docName, m_docTitle, aDefFile);
+            string compilerArgs = makeHhpFile(docName, m_docTitle, aDefFile);
             Console.WriteLine("Building HHP file succeeded.");
 
             Console.WriteLine("Building HHC file...");
@@ -296,7 +296,7 @@ namespace doc2chm
             findHHCPath(); // find hhc here
 
             #region Exec HTMLHelp Compiler
-            ProcessStartInfo psi = new ProcessStartInfo(strHtmlHelpCompiler, arg1);
+            ProcessStartInfo psi = new ProcessStartInfo(strHtmlHelpCompiler, compilerArgs);
             psi.UseShellExecute = false;
             psi.CreateNoWindow = true;
             psi.RedirectStandardOutput = true;
@@ -414,7 +414,6 @@ namespace doc2chm
         {
             string path = Path.GetDirectoryName(file);
             string name = Path.GetFileNameWithoutExtension(file);
-            string ext = Path.GetExtension(file);
 
             if (!string.IsNullOrEmpty(path))
                 path += "\\";
@@ -561,7 +560,7 @@ namespace doc2chm
                     }
                 }
 
-            return (string[])cssFiles.ToArray(typeof(string));
+            return cssFiles.ToArray(typeof(string));
         }
 
         private static string makeAbsPath(string baseFileAbsPath, string relPath)
@@ -764,7 +763,7 @@ namespace doc2chm
                     match = Regex.Match(strMenu, @"(?<=<body[^>]*>).*?(?=</body>)", RegexOptions.IgnoreCase | RegexOptions.Singleline);
                     if (match != null)
                     {
-                        strMenuBody = string.Copy(match.Value);
+                        strMenuBody = match.Value;
                         strMenuBody = Regex.Replace(strMenuBody, @"href\s*=\s*""[^""]+""", new MatchEvaluator(menuLinkEvaluator));
                     }
 
@@ -996,7 +995,6 @@ namespace doc2chm
         static string srcEvaluator(Match m)
         {
             string s = m.Value;
-            string fileRoot = m_fileRoot;
 
 
             bool isHref = (s.IndexOf("href") != -1);
@@ -1020,7 +1018,7 @@ namespace doc2chm
 
             if (s.StartsWith("./") || s.StartsWith(@".\"))
                 s = s.Substring(2);
-            s = makeRelPath(fileRoot, s);
+            s = makeRelPath(m_fileRoot, s);
 
             s = s.Replace(@"\", "/");
             if (isHref)
@@ -1038,12 +1036,11 @@ namespace doc2chm
         static string menuLinkEvaluator(Match m)
         {
             string s = m.Value;
-            string fileRoot = m_fileRoot;
             if (s.EndsWith(".xml\""))
             {
                 s = Regex.Replace(s, @"href\s*=\s*", "");
                 s = s.Trim(new char[] { '"' });
-                s = makeRelPath(fileRoot, s);
+                s = makeRelPath(m_fileRoot, s);
 
                 s = makeNewExt(s, ".html");
                 s = "href=\"" + s + "\"";
@@ -1084,8 +1081,8 @@ namespace doc2chm
 
 
             string str_up = "";
-            string[] folderBase1 = folderBase.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
-            for (int i = 0; i < folderBase1.Length; i++)
+            string[] folderBaseParts = folderBase.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
+            for (int i = 0; i < folderBaseParts.Length; i++)
                 str_up += "..\\";
 
             sRetVal = str_up + filePath;
