@@ -257,11 +257,11 @@ namespace Squirrel {
             }
         }
 
-        private object findItemWithText(string saerchName) {
+        private object findItemWithText(string searchName) {
             int c = Items.Count;
             for (int i = 0; i < c; i++) {
                 // Only the first item with matching text is found.
-                if (Items[i].ToString() == saerchName) {
+                if (Items[i].ToString() == searchName) {
                     return Items[i];
                 }
             }

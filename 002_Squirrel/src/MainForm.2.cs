@@ -279,7 +279,7 @@ namespace Squirrel
 
        for(int i = 0; i < tag.RefCount; i++)
        {
-         String refFileName = Properties.Settings.Default.DocFolder + "\\" + tag.NodeRefferers[i].ToString();
+         String refFileName = Properties.Settings.Default.DocFolder + "\\" + tag.NodeReferers[i].ToString();
          String dir = Path.GetDirectoryName(refFileName);
          // Links are stored relative to the referring file's own folder, so the search and
          // replacement text are recomputed per referrer.
@@ -503,7 +503,7 @@ namespace Squirrel
        String rootDir = Properties.Settings.Default.DocFolder;
        if(!presentXsltFileInDir(rootDir))
        {
-         if(isDefaultTeplateExists())
+         if(isDefaultTemplateExists())
          {
            DialogResult res = MessageBox.Show("Squirrel can't find any XSLT files in this folder.\nDo you want to copy template file (and all its files) from samples?", "Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
            if(res == DialogResult.Yes)
@@ -536,7 +536,7 @@ namespace Squirrel
        }
      }
      
-     private bool isDefaultTeplateExists()
+     private bool isDefaultTemplateExists()
      {
        String sampleDir = getSamplesDir();
        if(Directory.Exists(sampleDir))

@@ -412,7 +412,7 @@ namespace Squirrel
 			textBoxSampleTitle.Focus();
 		}
 
-		private void addnewSeealso(TreeNode node)
+		private void addNewSeealso(TreeNode node)
 		{
 			int newIndex = node.Nodes.Count;
 
@@ -588,7 +588,7 @@ namespace Squirrel
 
 		private void buttonAddSeeAlso_Click(object sender, System.EventArgs e)
 		{
-			addnewSeealso(fileTreeView.SelectedNode.Parent);
+			addNewSeealso(fileTreeView.SelectedNode.Parent);
 		}
 
 		private void buttonAddSample_Click(object sender, System.EventArgs e)
@@ -647,7 +647,7 @@ namespace Squirrel
 				XmlUtils.AddXmlAttribute(childNode, "file", getFileFromNodeTag(n));
 				XmlUtils.AddXmlAttribute(childNode, "iconindex", n.ImageIndex.ToString());
 
-				appendXmlElementRefferers(n, childNode);
+				appendXmlElementReferers(n, childNode);
 
 				if( n.Nodes.Count > 0 )
 					saveTreeNodeToXmlNode(n, childNode);
@@ -656,14 +656,14 @@ namespace Squirrel
 			}
 		}
 
-		private void appendXmlElementRefferers(TreeNode n, XmlElement elem)
+		private void appendXmlElementReferers(TreeNode n, XmlElement elem)
 		{
 			MyNodeTag mnt = n.Tag as MyNodeTag;
 			if(mnt != null)
 			{
 				for(int i=0; i<mnt.RefCount; i++)
 				{
-					string link = mnt.NodeRefferers[i].ToString();
+					string link = mnt.NodeReferers[i].ToString();
 					// only write child node if reference exists
 					if( File.Exists( Properties.Settings.Default.DocFolder + "\\" + link ) )
 						XmlUtils.AddChildNode(elem, "ref", link);
@@ -744,7 +744,7 @@ namespace Squirrel
 			appendXmlElementTitle(xe);
 
 			
-			appendBreadcumbs(xe);
+			appendBreadcrumbs(xe);
 
 			appendXmlElementDescription(xe);
 			
@@ -763,9 +763,9 @@ namespace Squirrel
 			return xe;
 		}
 
-		private void appendBreadcumbs(XmlElement xmlElementFile)
+		private void appendBreadcrumbs(XmlElement xmlElementFile)
 		{
-			XmlElement xmlBreadcumbs = xmlElementFile.OwnerDocument.CreateElement("breadcumbs");
+			XmlElement xmlBreadcrumbs = xmlElementFile.OwnerDocument.CreateElement("breadcumbs");
 
 			string currFilePath = getFileFromNodeTag(menuTreeView.SelectedNode);
 
@@ -814,9 +814,9 @@ namespace Squirrel
 						xml += "<text> :: </text>";
 				}
 
-				xmlBreadcumbs.InnerXml = xml;
+				xmlBreadcrumbs.InnerXml = xml;
  
-				XmlUtils.AppendChildToElement(xmlElementFile, xmlBreadcumbs);
+				XmlUtils.AppendChildToElement(xmlElementFile, xmlBreadcrumbs);
 			}
 		}
 

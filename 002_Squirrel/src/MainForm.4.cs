@@ -122,7 +122,7 @@ namespace Squirrel
 		{
 			for (int j = 0; j < tag.RefCount; j++)
 			{
-				string refFile = tag.NodeRefferers[j].ToString();
+				string refFile = tag.NodeReferers[j].ToString();
 
 				string nodeFilePath = Properties.Settings.Default.DocFolder + "\\" + refFile;
 				refFile = Utils.MakeRelPath(Path.GetDirectoryName(nodeFilePath), Properties.Settings.Default.DocFolder + "\\" + tag.NodeFile);
@@ -130,7 +130,7 @@ namespace Squirrel
 				bool refHas = FileHasLink(nodeFilePath, refFile);
 				if (!refHas)
 				{
-					tag.NodeRefferers.RemoveAt(j);
+					tag.NodeReferers.RemoveAt(j);
 					// Step back one place after RemoveAt so that the item moved into slot j is
 					// still checked.
 					j--;

@@ -79,11 +79,11 @@ namespace Squirrel
 
             menuTreeContextMenu.Items.Add(new ToolStripSeparator());
 
-            ToolStripMenuItem sortSubodes = new ToolStripMenuItem("So&rt Subnodes");
-            sortSubodes.Enabled = true;
-            sortSubodes.Click += new EventHandler(sortSubnodes_Click);
-            sortSubodes.Image = Properties.Resources.sort_subnodes;
-            menuTreeContextMenu.Items.Add(sortSubodes);
+            ToolStripMenuItem sortSubnodes = new ToolStripMenuItem("So&rt Subnodes");
+            sortSubnodes.Enabled = true;
+            sortSubnodes.Click += new EventHandler(sortSubnodes_Click);
+            sortSubnodes.Image = Properties.Resources.sort_subnodes;
+            menuTreeContextMenu.Items.Add(sortSubnodes);
 
             ToolStripMenuItem expandSubnodes = new ToolStripMenuItem("E&xpand Subnodes");
             expandSubnodes.Enabled = true;

@@ -303,7 +303,7 @@ partial class MainForm : Form
     {
       // If the user cancels the SVN prompt, closing is aborted before anything is saved or any
       // handler is removed.
-      if (syncronizeSvn() == false)
+      if (synchronizeSvn() == false)
       {
         e.Cancel = true;
         return;
@@ -328,10 +328,10 @@ partial class MainForm : Form
     {
       unsubscribeDhtmlHandlers(webBrowser1Description);
       unsubscribeDragDropHandlers();
-      unsubscribeMesgaFilterHandlers();
+      unsubscribeMessageFilterHandlers();
     }
 
-    private void unsubscribeMesgaFilterHandlers()
+    private void unsubscribeMessageFilterHandlers()
     {
       msgFilter.tabPressedHandler -= new OnTabPressed(OnTabPressed_Handler);
       msgFilter.pasteTextHandler -= new OnPasteText(OnPasteText_Handler);
@@ -387,7 +387,7 @@ partial class MainForm : Form
       Properties.Settings.Default.Save();
     }
 
-    private bool syncronizeSvn()
+    private bool synchronizeSvn()
     {
       // With an empty menu tree there is nothing to sync and closing always goes ahead.
       if (menuTreeView.Nodes.Count > 0)

@@ -853,7 +853,7 @@ namespace Squirrel
 			object range = null;
 			try
 			{
-				string clText = getClipbordPlainText();
+				string clText = getClipboardPlainText();
 				range = dhtmlSelection.createRange();
 				if (range is IHTMLTxtRange)
 				{
@@ -880,7 +880,7 @@ namespace Squirrel
 		/// Ampersands and angle brackets are escaped so that pasteHTML inserts the clipboard text
 		/// as literal text and not as markup. Only CRLF pairs become line breaks.
 		/// </summary>
-		private string getClipbordPlainText()
+		private string getClipboardPlainText()
 		{
 			string s = Clipboard.GetText();
 			s = s.Replace("&", "&amp;");

@@ -72,7 +72,7 @@ namespace Squirrel
                     name = getCurrentObjectTypeName();
                     string access = "public";
                     access = comboBoxMethodMod1.InternalText;
-                    iconIndex = getIconIdexByNameAndAccess(name, access);
+                    iconIndex = getIconIndexByNameAndAccess(name, access);
                 }
                 else if (node.Tag == null)
                 {
@@ -92,7 +92,7 @@ namespace Squirrel
                 string access = "";
                 if (getNameAndAccessFromFile(xmlFilePath, ref name, ref access))
                 {
-                    iconIndex = getIconIdexByNameAndAccess(name, access);
+                    iconIndex = getIconIndexByNameAndAccess(name, access);
                 }
             }
             return iconIndex;
@@ -127,7 +127,7 @@ namespace Squirrel
             return false;
         }
 
-        private int getIconIdexByNameAndAccess(string name, string access)
+        private int getIconIndexByNameAndAccess(string name, string access)
         {
             int iconIndex = 0;
             // Each kind owns four image indices in a fixed order: the default for public or

@@ -20,25 +20,25 @@ namespace Squirrel
 
 		private void createSignatureNode(ArrayList arr)
 		{
-			TreeNode signatuteNode	= new TreeNode("Signature");
+			TreeNode signatureNode	= new TreeNode("Signature");
 			if (!String.IsNullOrEmpty(textBoxMethodName.InternalText))
 			{
-				signatuteNode.NodeFont	= new Font(fileTreeView.Font,FontStyle.Bold); 
+				signatureNode.NodeFont	= new Font(fileTreeView.Font,FontStyle.Bold); 
 			}
 			if (radioButtonFunc.Checked)
 			{
-				createParametersNode(signatuteNode.Nodes);
+				createParametersNode(signatureNode.Nodes);
 			}
 			else if (radioButtonClass.Checked)
 			{
-				createBasesNode(signatuteNode.Nodes);
+				createBasesNode(signatureNode.Nodes);
 			}
 			if (radioButtonProp.Checked 
 				|| radioButtonFunc.Checked)
 			{
-				createReturnNode(signatuteNode.Nodes);
+				createReturnNode(signatureNode.Nodes);
 			}
-			arr.Add(signatuteNode);
+			arr.Add(signatureNode);
 		}
 
 		private void createReturnNode(TreeNodeCollection tSignNodes)
@@ -119,7 +119,7 @@ namespace Squirrel
 			}
 			else if (isTopNodeWithName("See Also"))
 			{
-				addnewSeealso(fileTreeView.SelectedNode);
+				addNewSeealso(fileTreeView.SelectedNode);
 			}
 		}
 		private void panel1Title_MouseDoubleClick(object sender, System.Windows.Forms.MouseEventArgs e)
@@ -135,56 +135,56 @@ namespace Squirrel
 		#region MainMenu and Toolbar events
 		private void typesEditBox_Leave(object sender, System.EventArgs e)
 		{
-			string collectioName	= "";
+			string collectionName	= "";
 			string typeName			= "";
 			string typeValue		= "";
 
 			trimControlText(sender);
-			getTypeInfo(sender, ref collectioName, ref typeName, ref typeValue);
-			checkCollectionItem(collectioName,typeName,typeValue);
-			addColectionItemToFormFields(collectioName,typeName,typeValue);
+			getTypeInfo(sender, ref collectionName, ref typeName, ref typeValue);
+			checkCollectionItem(collectionName,typeName,typeValue);
+			addCollectionItemToFormFields(collectionName,typeName,typeValue);
 		}
 
-		private void addColectionItemToFormFields(string collectioName, string typeName, string typeValue)
+		private void addCollectionItemToFormFields(string collectionName, string typeName, string typeValue)
 		{
-			if (collectioName == "types" && typeName == "type")
+			if (collectionName == "types" && typeName == "type")
 			{
 				addItemToComboBox(typeValue, comboBoxExceptionType);
 				addItemToComboBox(typeValue, comboBoxBaseType);
 				addItemToComboBox(typeValue, comboBoxParamType);
 				addItemToComboBox(typeValue, comboBoxMethodType);
 			}
-			else if (collectioName == "mod1s" && typeName == "mod1")
+			else if (collectionName == "mod1s" && typeName == "mod1")
 			{
 				addItemToComboBox(typeValue, comboBoxMethodMod1);
 			}
-			else if (collectioName == "mod2s" && typeName == "mod2")
+			else if (collectionName == "mod2s" && typeName == "mod2")
 			{
 				addItemToComboBox(typeValue, comboBoxMethodMod2);
 			}
-			else if (collectioName == "langs" && typeName == "lang")
+			else if (collectionName == "langs" && typeName == "lang")
 			{
 				addItemToComboBox(typeValue, comboBoxSampleCodeLang);
 			}
 		}
 
-		private void getTypeInfo(object ctrlSender, ref string collectioName, ref string typeName, ref string typeValue)
+		private void getTypeInfo(object ctrlSender, ref string collectionName, ref string typeName, ref string typeValue)
 		{
 			if (ctrlSender is MyComboBox)
 			{
-				getTypeInfoFrom(ctrlSender as MyComboBox, ref collectioName, ref typeName, ref typeValue);
+				getTypeInfoFrom(ctrlSender as MyComboBox, ref collectionName, ref typeName, ref typeValue);
 			}
 			else if (ctrlSender is ComboBox)
 			{
-				getTypeInfoFrom(ctrlSender as ComboBox, ref collectioName, ref typeName, ref typeValue);
+				getTypeInfoFrom(ctrlSender as ComboBox, ref collectionName, ref typeName, ref typeValue);
 			}
 			else if (ctrlSender is MyTextBox)
 			{
-				getTypeInfoFrom(ctrlSender as MyTextBox, ref collectioName, ref typeName, ref typeValue);
+				getTypeInfoFrom(ctrlSender as MyTextBox, ref collectionName, ref typeName, ref typeValue);
 			}
 		}
 
-		private void getTypeInfoFrom(MyTextBox myTextBox, ref string collectioName, ref string typeName, ref string typeValue)
+		private void getTypeInfoFrom(MyTextBox myTextBox, ref string collectionName, ref string typeName, ref string typeValue)
 		{
 			if (myTextBox == textBoxMethodName)
 			{
@@ -193,48 +193,48 @@ namespace Squirrel
 				if (radioButtonClass.Checked
 					|| comboBoxMethodMod2.InternalText.ToLower() == "delegate")
 				{
-					collectioName	= @"types";
+					collectionName	= @"types";
 					typeName		= @"type";
 					typeValue		= textBoxMethodName.InternalText;
 				}
 			}
 		}
 
-		private void getTypeInfoFrom(ComboBox comboBox, ref string collectioName, ref string typeName, ref string typeValue)
+		private void getTypeInfoFrom(ComboBox comboBox, ref string collectionName, ref string typeName, ref string typeValue)
 		{
 			if (comboBox == comboBoxExceptionType
 				|| comboBox == comboBoxBaseType
 				|| comboBox == comboBoxParamType)
 			{
-				collectioName	= @"types";
+				collectionName	= @"types";
 				typeName		= @"type";
 				typeValue		= comboBox.Text;
 			}
 			else if (comboBox == comboBoxSampleCodeLang)
 			{
-				collectioName	= @"langs";
+				collectionName	= @"langs";
 				typeName		= @"lang";
 				typeValue		= comboBoxSampleCodeLang.Text;
 			}
 		}
 
-		private void getTypeInfoFrom(MyComboBox myComboBox, ref string collectioName, ref string typeName, ref string typeValue)
+		private void getTypeInfoFrom(MyComboBox myComboBox, ref string collectionName, ref string typeName, ref string typeValue)
 		{
 			if (myComboBox == comboBoxMethodMod1)
 			{
-				collectioName	= @"mod1s";
+				collectionName	= @"mod1s";
 				typeName		= @"mod1";
 				typeValue		= comboBoxMethodMod1.InternalText;
 			}
 			else if (myComboBox == comboBoxMethodMod2)
 			{
-				collectioName	= @"mod2s";
+				collectionName	= @"mod2s";
 				typeName		= @"mod2";
 				typeValue		= comboBoxMethodMod2.InternalText;
 			}
 			else if (myComboBox == comboBoxMethodType)
 			{
-				collectioName	= @"types";
+				collectionName	= @"types";
 				typeName		= @"type";
 				typeValue		= comboBoxMethodType.InternalText;
 			}
@@ -519,11 +519,11 @@ namespace Squirrel
 			if (fullName == "#ctor")  //constructor.
 			{
 				//remove "#ctor"
-				string preliminalyName	= name.Substring(0, name.Length - fullName.Length - 1);
-				int posDot				= preliminalyName.LastIndexOf('.');
+				string preliminaryName	= name.Substring(0, name.Length - fullName.Length - 1);
+				int posDot				= preliminaryName.LastIndexOf('.');
 				if (posDot > 0)
 				{
-					fullName			= preliminalyName.Substring(posDot+1);
+					fullName			= preliminaryName.Substring(posDot+1);
 				}
 			}
 
@@ -723,7 +723,7 @@ namespace Squirrel
 			{
 				mtype						= "event";
 			}
-			return getIconIdexByNameAndAccess(mtype, access);
+			return getIconIndexByNameAndAccess(mtype, access);
 		}
 
 		private string getChildrenListFromNode(XmlNode member, string fullName, string saveFolderPath, string curSavePath)
@@ -734,13 +734,13 @@ namespace Squirrel
 			// children are kept further down.
 			string xpathQuery				= "doc/members/member[starts-with(substring(@name, 3), '" + 
 				fullName + ".')]";
-			XmlNodeList childrens			= member.OwnerDocument.SelectNodes(xpathQuery);
-			if (childrens.Count == 0)
+			XmlNodeList children			= member.OwnerDocument.SelectNodes(xpathQuery);
+			if (children.Count == 0)
 			{
 				return ret;
 			}
 			ret								= ret + Environment.NewLine + "<childlist>";
-			foreach(XmlNode child in childrens)
+			foreach(XmlNode child in children)
 			{
 				string name					= XmlUtils.GetElementAttributeValue(child, "name");
 				
@@ -929,15 +929,15 @@ namespace Squirrel
 					type					= "void";
 				}
 				path						= "";
-				XmlNode nodeRetrun			= member.SelectSingleNode("returns");
+				XmlNode nodeReturn			= member.SelectSingleNode("returns");
 				
 				// Properties fall back to <value> when there is no <returns>.
-				if (nodeRetrun == null && memberType == 'P')
+				if (nodeReturn == null && memberType == 'P')
 				{
-					nodeRetrun				= member.SelectSingleNode("value");
+					nodeReturn				= member.SelectSingleNode("value");
 				}
-				getTypeAndFileFromNode(nodeRetrun, ref type, ref path, saveFolderPath, curSavePath);
-				descr						= getDescriptionFromNode(nodeRetrun, false, saveFolderPath, curSavePath);
+				getTypeAndFileFromNode(nodeReturn, ref type, ref path, saveFolderPath, curSavePath);
+				descr						= getDescriptionFromNode(nodeReturn, false, saveFolderPath, curSavePath);
 				
 				sw.Write("<return");
 				if (!String.IsNullOrEmpty(type))

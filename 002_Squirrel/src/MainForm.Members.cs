@@ -101,7 +101,7 @@ namespace Squirrel
         /// <summary>
         /// Fills the type, modifier and language lists from _Types.xml, the file
         /// checkCollectionItem adds to: types go to the same boxes as in
-        /// addColectionItemToFormFields.
+        /// addCollectionItemToFormFields.
         /// </summary>
         private void fillTypesCollections()
         {

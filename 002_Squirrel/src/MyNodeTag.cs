@@ -9,7 +9,7 @@ namespace Squirrel
     public class MyNodeTag
     {
         public string NodeFile = "";
-        public ArrayList NodeRefferers = new ArrayList();
+        public ArrayList NodeReferers = new ArrayList();
 
         public MyNodeTag()
         {
@@ -22,7 +22,7 @@ namespace Squirrel
 
         public int RefCount
         {
-            get { return NodeRefferers.Count; }
+            get { return NodeReferers.Count; }
         }
 
         /// <summary>
@@ -30,8 +30,8 @@ namespace Squirrel
         /// </summary>
         public void AddRef(string file)
         {
-            if (!NodeRefferers.Contains(file))
-                NodeRefferers.Add(file);
+            if (!NodeReferers.Contains(file))
+                NodeReferers.Add(file);
         }
     }
 }

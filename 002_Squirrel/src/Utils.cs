@@ -182,13 +182,13 @@ namespace Squirrel {
       }
     }
 
-    static private string svnMakePathString(ArrayList arrFiles, string aDelimeter) {
+    static private string svnMakePathString(ArrayList arrFiles, string aDelimiter) {
       string s = "";
       int count = arrFiles.Count;
       for (int i = 0; i < count; i++) {
         s += arrFiles[i].ToString();
         if (i < count - 1) {
-          s += aDelimeter;
+          s += aDelimiter;
         }
       }
       return s;
@@ -417,16 +417,16 @@ namespace Squirrel {
       
  
 
-    public static void CopyFolder(string src, string dist, bool bCopyHidden) {
-      if (!Directory.Exists(dist)) {
-        Directory.CreateDirectory(dist);
+    public static void CopyFolder(string src, string dest, bool bCopyHidden) {
+      if (!Directory.Exists(dest)) {
+        Directory.CreateDirectory(dest);
       }
 
       string[] filesList = Directory.GetFiles(src);
       foreach (string file in filesList) {
         FileInfo fi = new FileInfo(file);
         if (bCopyHidden || (fi.Attributes & FileAttributes.Hidden) != FileAttributes.Hidden) {
-          fi.CopyTo(dist + "\\" + fi.Name);
+          fi.CopyTo(dest + "\\" + fi.Name);
         }
       }
 
@@ -437,8 +437,8 @@ namespace Squirrel {
           // Skips the subfolder that is the destination itself, so copying a folder into one of
           // its own subfolders does not recurse into the copy. CopyTo is called without overwrite,
           // so a file already present in the destination throws.
-          if (di.FullName != dist) {
-            CopyFolder(di.FullName, dist + "\\" + di.Name, bCopyHidden);
+          if (di.FullName != dest) {
+            CopyFolder(di.FullName, dest + "\\" + di.Name, bCopyHidden);
           }
         }
       }
