@@ -102,9 +102,7 @@ namespace Squirrel
             if (node == null)
                 return false;
 
-            string sNodeText = node.Text;
-
-            return Regex.IsMatch(sNodeText, what, RegexOptions.IgnoreCase);
+            return Regex.IsMatch(node.Text, what, RegexOptions.IgnoreCase);
         }
 
         private void FindNodeForm_Load(object sender, EventArgs e)

@@ -71,26 +71,24 @@ namespace Squirrel
                 }
                 else if (name == "list")
                 {
-                    string type2 = XmlUtils.GetElementAttributeValue(node, "type");
+                    string listType = XmlUtils.GetElementAttributeValue(node, "type");
                     // A bullet or numbered list inside a table cell has list items, not rows.
                     bool bWasInTable = bWeAreInTable;
                     bWeAreInTable = false;
-                    if (type2 == "bullet")
+                    if (listType == "bullet")
                     {
                         description += "<ul>" + getDescriptionFromNode(node, false, saveFolderPath, curSavePath) + "</ul>";
                     }
-                    else if (type2 == "number")
+                    else if (listType == "number")
                     {
                         description += "<ol>" + getDescriptionFromNode(node, false, saveFolderPath, curSavePath) + "</ol>";
                     }
-                    else if (type2 == "table")
+                    else if (listType == "table")
                     {
-                        // The previous value is restored afterwards, so a table nested inside
+                        // The outer value is put back after the list, so a table nested inside
                         // another table does not end the outer table's row and cell handling.
-                        bool oldbWeAreInTable = bWeAreInTable;
                         bWeAreInTable = true;
                         description += "<table>" + getDescriptionFromNode(node, false, saveFolderPath, curSavePath) + "</table>";
-                        bWeAreInTable = oldbWeAreInTable;
                     }
                     bWeAreInTable = bWasInTable;
 

@@ -156,7 +156,7 @@ namespace Squirrel
        TreeView view = node.TreeView;
        // Top-level nodes are never moved: the first root is rejected here and any other node
        // without a parent is rejected below, so only children move.
-       if(node is null || (object) node == (object) view.Nodes[0])
+       if(node is null || node == view.Nodes[0])
          return(false);
        TreeNode parent = node.Parent;
        if(parent is null) return(false);
@@ -181,7 +181,7 @@ namespace Squirrel
      {
        if(node is null) return(false);
        TreeView view = node.TreeView;
-       if(node is null || (object) node == (object) view.Nodes[0])
+       if(node is null || node == view.Nodes[0])
          return(false);
        TreeNode parent = node.Parent;
        if(parent is null) return(false);
@@ -203,7 +203,7 @@ namespace Squirrel
      {
        TreeNode selNode = menuTreeView.SelectedNode;
        // The first root node is the document root and is never deleted.
-       if(selNode is null || (object) selNode == (object) menuTreeView.Nodes[0])
+       if(selNode is null || selNode == menuTreeView.Nodes[0])
          return;
        // Yes deletes the node and its files, No deletes only the node, OK (shown for a leaf
        // without a file) deletes the node; Cancel does nothing.
@@ -488,9 +488,9 @@ namespace Squirrel
        // against the documentation folder; a page with no base element is left as it is.
        if(b.Document.Body != null) // the page was loaded
        {
-         String curFileDir = Properties.Settings.Default.DocFolder;
-         foreach(HtmlElement head in b.Document.GetElementsByTagName("base"))
-           head.SetAttribute("href", (curFileDir + "\\"));
+         String docFolder = Properties.Settings.Default.DocFolder;
+         foreach(HtmlElement baseElem in b.Document.GetElementsByTagName("base"))
+           baseElem.SetAttribute("href", (docFolder + "\\"));
        }
      }
 
@@ -665,7 +665,7 @@ namespace Squirrel
      {
        Object o = 0;
        IHTMLDocument2 doc = (IHTMLDocument2)(b.Document.DomDocument);
-       IHTMLStyleSheetsCollection colStyleSheets = (IHTMLStyleSheetsCollection)doc.styleSheets;
+       IHTMLStyleSheetsCollection colStyleSheets = doc.styleSheets;
        if (colStyleSheets.length == 0)
          return;  // a page never set has no style sheet; setDhtmlText gives it the styles
        IHTMLStyleSheet styleSheet = (IHTMLStyleSheet)colStyleSheets.item(ref o);
@@ -684,10 +684,10 @@ namespace Squirrel
        Properties.Settings.Default.XsltTemplateName = cropDocFolder(dlg.xslTemplatePath);
        Properties.Settings.Default.FntMainName = dlg.fntMainName;
        Properties.Settings.Default.FntMainSize = dlg.fntMainSize;
-       Properties.Settings.Default.FntMainColor = Utils.setColor(dlg.fntMainColor);
+       Properties.Settings.Default.FntMainColor = Utils.colorToHtml(dlg.fntMainColor);
        Properties.Settings.Default.FntCodeName = dlg.fntCodeName;
        Properties.Settings.Default.FntCodeSize = dlg.fntCodeSize;
-       Properties.Settings.Default.FntCodeColor = Utils.setColor(dlg.fntCodeColor);
+       Properties.Settings.Default.FntCodeColor = Utils.colorToHtml(dlg.fntCodeColor);
      }
      
      private void readOptionsSettings(OptionsForm dlg)
@@ -697,10 +697,10 @@ namespace Squirrel
        dlg.textBoxXslt.Text = Utils.GetTemplateNameFromFile(xsltTemplate);
        dlg.fntMainName = Properties.Settings.Default.FntMainName;
        dlg.fntMainSize = Properties.Settings.Default.FntMainSize;
-       dlg.fntMainColor = Utils.getColor(Properties.Settings.Default.FntMainColor);
+       dlg.fntMainColor = Utils.htmlToColor(Properties.Settings.Default.FntMainColor);
        dlg.fntCodeName = Properties.Settings.Default.FntCodeName;
        dlg.fntCodeSize = Properties.Settings.Default.FntCodeSize;
-       dlg.fntCodeColor = Utils.getColor(Properties.Settings.Default.FntCodeColor);
+       dlg.fntCodeColor = Utils.htmlToColor(Properties.Settings.Default.FntCodeColor);
        dlg.docDir = Properties.Settings.Default.DocFolder;
        dlg.checkBoxAutoSave.Checked = Properties.Settings.Default.AutoSave;
        dlg.checkBoxTrackSvn.Checked = Properties.Settings.Default.TrackSvn;
@@ -778,7 +778,7 @@ namespace Squirrel
          _blockTextChange = false;
          splitContainer2.Visible = false;
          labelCategoryItem.Visible = true;
-         linkLabelAddProperties.Visible = (object) tnCur != (object) menuTreeView.Nodes[0];
+         linkLabelAddProperties.Visible = tnCur != menuTreeView.Nodes[0];
          MainMenuStrip.Items[1].Available = false;
        }
        this.ActiveControl = menuTreeView;
@@ -974,7 +974,7 @@ namespace Squirrel
        TreeNode selNode = menuTreeView.SelectedNode;
        if (selNode is null) return;
        int index = selNode.Index;
-       bool bNotRoot = ((object) selNode != (object) menuTreeView.Nodes[0]);
+       bool bNotRoot = (selNode != menuTreeView.Nodes[0]);
        bool bWithSub = (selNode.Nodes.Count > 0);
 
        // Sorting needs at least two children, while expand and collapse need only one.
@@ -989,7 +989,7 @@ namespace Squirrel
        // The variable is reused here to mean "can move down": false for the first root, and for a
        // child only when it is not the last one.
        bNotRoot = true;
-       if((object) selNode == (object) menuTreeView.Nodes[0])
+       if(selNode == menuTreeView.Nodes[0])
        {
          bNotRoot = false;
        }

@@ -231,18 +231,18 @@ namespace Squirrel
 		{
 			// The index is read before the tree node moves, because afterwards SelectedNode.Index
 			// already holds the new position.
-			int indexTo = fileTreeView.SelectedNode.Index;
+			int indexFrom = fileTreeView.SelectedNode.Index;
 			if(moveTreeNodeUp(fileTreeView.SelectedNode))
-				moveNodesArrayItem(fileTreeView.SelectedNode, indexTo, indexTo-1);
+				moveNodesArrayItem(fileTreeView.SelectedNode, indexFrom, indexFrom-1);
 		}
 
 		private void itemMoveDown_Click(object sender, EventArgs e)
 		{
 			// The index is taken before the move so the backing list is shifted from the node's
 			// old position to the one below it.
-			int indexTo = fileTreeView.SelectedNode.Index;
+			int indexFrom = fileTreeView.SelectedNode.Index;
 			if(moveTreeNodeDown(fileTreeView.SelectedNode))
-				moveNodesArrayItem(fileTreeView.SelectedNode, indexTo, indexTo+1);
+				moveNodesArrayItem(fileTreeView.SelectedNode, indexFrom, indexFrom+1);
 		}
 
 		private void moveNodesArrayItem(TreeNode tn, int indexFrom, int indexTo)
@@ -632,9 +632,7 @@ namespace Squirrel
 
 			xmlDoc.AppendChild(xmlNode);
 
-			bool ret = saveXmlDocumentTo(xmlDoc, menuPath);
-
-			return ret;
+			return saveXmlDocumentTo(xmlDoc, menuPath);
 		}
 
 		private void saveTreeNodeToXmlNode(TreeNode treeNode, XmlElement xmlNode)

@@ -124,10 +124,10 @@ namespace Squirrel
 			{
 				string refFile = tag.NodeReferers[j].ToString();
 
-				string nodeFilePath = Properties.Settings.Default.DocFolder + "\\" + refFile;
-				refFile = Utils.MakeRelPath(Path.GetDirectoryName(nodeFilePath), Properties.Settings.Default.DocFolder + "\\" + tag.NodeFile);
+				string refFilePath = Properties.Settings.Default.DocFolder + "\\" + refFile;
+				refFile = Utils.MakeRelPath(Path.GetDirectoryName(refFilePath), Properties.Settings.Default.DocFolder + "\\" + tag.NodeFile);
 
-				bool refHas = FileHasLink(nodeFilePath, refFile);
+				bool refHas = FileHasLink(refFilePath, refFile);
 				if (!refHas)
 				{
 					tag.NodeReferers.RemoveAt(j);
@@ -465,8 +465,8 @@ namespace Squirrel
 		{
 			// Images are resolved relative to the folder of the selected node's file before the
 			// transform runs.
-			string nodeFilePath = Path.GetDirectoryName(getFileFromNodeTag(menuTreeView.SelectedNode));
-			strXmlText = RegExUtils.ProcessImages(strXmlText, nodeFilePath);
+			string nodeFileDir = Path.GetDirectoryName(getFileFromNodeTag(menuTreeView.SelectedNode));
+			strXmlText = RegExUtils.ProcessImages(strXmlText, nodeFileDir);
 			XmlReader xmlR = XmlReader.Create(new StringReader(strXmlText));
 			StringWriter sw = new StringWriter();
 			xslt.Transform(xmlR, null, sw);
@@ -620,9 +620,9 @@ namespace Squirrel
 			}
 			TreeNode n = fileTreeView.SelectedNode;
 			Sample sample = (Sample)m_Samples[n.Index];
-			if (sender as ComboBox == comboBoxSampleCodeLang) { sample.SampleLang = comboBoxSampleCodeLang.Text; }
-			if (sender as TextBox == textBoxSampleTitle) { sample.SampleTitle = textBoxSampleTitle.Text; }
-			if (sender as TextBox == textBoxSampleCode) { sample.SampleCode = textBoxSampleCode.Text; }
+			if (sender == comboBoxSampleCodeLang) { sample.SampleLang = comboBoxSampleCodeLang.Text; }
+			if (sender == textBoxSampleTitle) { sample.SampleTitle = textBoxSampleTitle.Text; }
+			if (sender == textBoxSampleCode) { sample.SampleCode = textBoxSampleCode.Text; }
 			m_Samples[n.Index] = sample;
 			// The node label is "[lang] title", for example "[C#] Hello".
 			n.Text = "[" + sample.SampleLang + "] " + sample.SampleTitle;
@@ -642,14 +642,14 @@ namespace Squirrel
 			}
 			TreeNode n = fileTreeView.SelectedNode;
 			Parameter param = (Parameter)m_Parameters[n.Index];
-			if (sender as TextBox == textBoxParamName)
+			if (sender == textBoxParamName)
 			{
 				param.ParamName = textBoxParamName.Text;
 				n.Text = param.ParamName;
 			}
-			if (sender as ComboBox == comboBoxParamType) { param.ParamType = comboBoxParamType.Text; }
-			if (sender as ComboBox == comboBoxParamFile) { param.ParamLink = getFileFromCombobox(comboBoxParamFile); }
-			if (sender as TextBox == textBoxParamDescription) { param.ParamDescr = textBoxParamDescription.Text; }
+			if (sender == comboBoxParamType) { param.ParamType = comboBoxParamType.Text; }
+			if (sender == comboBoxParamFile) { param.ParamLink = getFileFromCombobox(comboBoxParamFile); }
+			if (sender == textBoxParamDescription) { param.ParamDescr = textBoxParamDescription.Text; }
 			m_Parameters[n.Index] = param;
 			updateSignature();
 			if (n.Text.Length > 0) { labelPageCaption.Text = n.FullPath; }
@@ -669,12 +669,12 @@ namespace Squirrel
 			}
 			TreeNode n = fileTreeView.SelectedNode;
 			Base curBase = (Base)m_Bases[n.Index];
-			if (sender as ComboBox == comboBoxBaseType)
+			if (sender == comboBoxBaseType)
 			{
 				curBase.BaseType = comboBoxBaseType.Text;
 				n.Text = curBase.BaseType;
 			}
-			if (sender as ComboBox == comboBoxBaseFile) { curBase.BaseLink = getFileFromCombobox(comboBoxBaseFile); }
+			if (sender == comboBoxBaseFile) { curBase.BaseLink = getFileFromCombobox(comboBoxBaseFile); }
 			m_Bases[n.Index] = curBase;
 			updateSignature();
 			if (n.Text.Length > 0) { labelPageCaption.Text = n.FullPath; }
@@ -895,12 +895,12 @@ namespace Squirrel
 			}
 			TreeNode n = fileTreeView.SelectedNode;
 			ExceptionItem ex = (ExceptionItem)m_Exceptions[n.Index];
-			if (sender as ComboBox == comboBoxExceptionType)
+			if (sender == comboBoxExceptionType)
 			{
 				ex.ExceptionType = comboBoxExceptionType.Text;
 				n.Text = ex.ExceptionType;
 			}
-			if (sender as ComboBox == comboBoxExceptionFile) { ex.ExceptionFile = getFileFromCombobox(comboBoxExceptionFile); }
+			if (sender == comboBoxExceptionFile) { ex.ExceptionFile = getFileFromCombobox(comboBoxExceptionFile); }
 			m_Exceptions[n.Index] = ex;
 			if (n.Text.Length > 0) { labelPageCaption.Text = n.FullPath; }
 		}
@@ -913,12 +913,12 @@ namespace Squirrel
 			}
 			TreeNode n = fileTreeView.SelectedNode;
 			Seealso seeAlso = (Seealso)m_Seealso[n.Index];
-			if (sender as TextBox == textBoxSeeAlsoCaption)
+			if (sender == textBoxSeeAlsoCaption)
 			{
 				seeAlso.SeealsoName = textBoxSeeAlsoCaption.Text;
 				n.Text = seeAlso.SeealsoName;
 			}
-			if (sender as ComboBox == comboBoxSeeAlsoFile) { seeAlso.SeealsoFile = getFileFromCombobox(comboBoxSeeAlsoFile); }
+			if (sender == comboBoxSeeAlsoFile) { seeAlso.SeealsoFile = getFileFromCombobox(comboBoxSeeAlsoFile); }
 			m_Seealso[n.Index] = seeAlso;
 			if (n.Text.Length > 0) { labelPageCaption.Text = n.FullPath; }
 		}

@@ -35,9 +35,8 @@ namespace Squirrel
         private void createMenuTreeContextMenu()
         {
             ToolStripMenuItem addChildNode = new ToolStripMenuItem("Add &Child Node...");
-            // The add, edit and delete items start disabled. They are expected to be enabled
-            // elsewhere once a suitable node is selected, while the move, sort, expand and find
-            // items are always enabled.
+            // The add, edit and delete items start disabled; updateUI enables each item for the
+            // selected node.
             addChildNode.Enabled = false;
             addChildNode.Click += new EventHandler(addNode_Click);
             addChildNode.ShortcutKeys = Keys.Insert;
@@ -624,9 +623,8 @@ namespace Squirrel
         #region WORK FOLDER AND VALIDATE DOCUMENTS
         private bool selectWorkDir()
         {
-            // When no folder is stored, the samples folder is offered. openSamplesDir is expected
-            // to store the chosen path in Settings, because the Directory.Exists check below reads
-            // the setting again and not a local value.
+            // When no folder is stored, the samples folder is offered. openSamplesDir stores the
+            // chosen path in Settings, which the Directory.Exists check below reads again.
             if (string.IsNullOrEmpty(Squirrel.Properties.Settings.Default.DocFolder))
             {
                 _bWorkDirSelected = openSamplesDir();

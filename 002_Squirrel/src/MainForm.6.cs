@@ -641,7 +641,7 @@ partial class MainForm : Form
       foreach (object o in comboBoxParamFile.Items)
         dlg.comboBoxLinks.Items.Add(o);
 
-      TextPair tp = (TextPair)dhtml_getCurrentLink();
+      TextPair tp = dhtml_getCurrentLink();
       tp.Path= getLocalPath(tp.Path);
       dlg.LinkUrl = tp.Path;
       return dlg;
@@ -950,8 +950,7 @@ partial class MainForm : Form
 
     private void toolStripButtonCode_Click(object sender, EventArgs e)
     {
-      mshtml.IHTMLElement he = null;
-      he = getCurHtmlElement();
+      mshtml.IHTMLElement he = getCurHtmlElement();
       he = getH6orPParent(he);
       // Toggles the block between h6, used here for code, and a normal paragraph. When the editor
       // cannot run FormatBlock, the block is rewritten by hand, which keeps only its plain text.

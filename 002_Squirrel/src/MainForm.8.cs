@@ -40,14 +40,14 @@ namespace Squirrel
             // The root is checked before the null and Tag tests, so it always gets icon 1.
             if (node == rootNode)
             {
-                node.ImageIndex = node.SelectedImageIndex = node.SelectedImageIndex = 1;   // Root Icon
+                node.ImageIndex = node.SelectedImageIndex = 1;   // Root Icon
                 return;
             }
 
             if (node == null) return;
             if (node.Tag == null)
             {
-                node.ImageIndex = node.SelectedImageIndex = node.SelectedImageIndex = 22;   // Ignore Icon
+                node.ImageIndex = node.SelectedImageIndex = 22;   // Ignore Icon
                 return;
             }
 
@@ -68,10 +68,8 @@ namespace Squirrel
             {
                 if (checkBoxDescription.Checked)
                 {
-                    string name = "function";
-                    name = getCurrentObjectTypeName();
-                    string access = "public";
-                    access = comboBoxMethodMod1.InternalText;
+                    string name = getCurrentObjectTypeName();
+                    string access = comboBoxMethodMod1.InternalText;
                     iconIndex = getIconIndexByNameAndAccess(name, access);
                 }
                 else if (node.Tag == null)
@@ -633,8 +631,8 @@ namespace Squirrel
                 TreeNode parNode = chldNode.Parent;
                 if (parNode != null && parNode != getSignatureNode())
                 {
-                    TreeNode grandParNode = parNode.PrevNode;
-                    if (grandParNode == null)
+                    TreeNode parPrevNode = parNode.PrevNode;
+                    if (parPrevNode == null)
                     {
                         if (parNode.Parent != null)
                         {
@@ -644,13 +642,13 @@ namespace Squirrel
                     }
                     else
                     {
-                        if (grandParNode.Nodes.Count > 0)
+                        if (parPrevNode.Nodes.Count > 0)
                         {
-                            fileTreeView.SelectedNode = grandParNode.Nodes[grandParNode.Nodes.Count - 1];
+                            fileTreeView.SelectedNode = parPrevNode.Nodes[parPrevNode.Nodes.Count - 1];
                         }
                         else
                         {
-                            fileTreeView.SelectedNode = grandParNode;
+                            fileTreeView.SelectedNode = parPrevNode;
                         }
                         return true;
                     }

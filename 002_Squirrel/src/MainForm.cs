@@ -310,8 +310,8 @@ namespace Squirrel {
         string file = XmlUtils.GetElementAttributeValue(nodeType, "file");
         if (file.Length > 0) {
           TextPair p = new TextPair(nodeType.InnerText, file);
-          // TextPair lookup depends on its equality, which is not shown. When no item matches,
-          // only the display text is set from the file.
+          // TextPair items are equal when their name and path are. When no item matches, only
+          // the display text is set from the file.
           int idx = comboBoxVarTypeFile.Items.IndexOf(p);
           if (idx >= 0) {
             comboBoxVarTypeFile.SelectedIndex = idx;
@@ -665,9 +665,9 @@ namespace Squirrel {
         else {
           parentNode = nodeCol[0];
         }
-        XmlNode existing = xmlDoc.CreateNode(XmlNodeType.Element, itemName, null);
-        existing.InnerText = itemValue;
-        parentNode.AppendChild(existing);
+        XmlNode newItem = xmlDoc.CreateNode(XmlNodeType.Element, itemName, null);
+        newItem.InnerText = itemValue;
+        parentNode.AppendChild(newItem);
         bChanges = true;
       }
       return bChanges;

@@ -10,7 +10,7 @@ namespace Squirrel {
     /// </summary>
     public class MyCropPasteWnd : NativeWindow {
 
-        #region dll Apication changes PInvoke for ComboBox
+        #region PInvoke for ComboBox
 
         [StructLayout(LayoutKind.Sequential)]
         private struct RECT {
@@ -52,7 +52,7 @@ namespace Squirrel {
                 // Without user32 (Mono) the combo box's own handle takes the edit's place.
                 try { GetComboBoxInfo(control.Handle, ref cbInfo); }
                 catch (EntryPointNotFoundException) { cbInfo.hwndEdit = control.Handle; }
-                this.control = Control.FromChildHandle(cbInfo.hwndEdit); //wrrapper only used for Edit and List
+                this.control = Control.FromChildHandle(cbInfo.hwndEdit); //wrapper only used for Edit and List
                 AssignHandle(cbInfo.hwndEdit);
             }
             else {

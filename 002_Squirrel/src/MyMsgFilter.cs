@@ -42,7 +42,7 @@ namespace Squirrel
         public bool PreFilterMessage(ref Message m)
         {
             int keyCode = (int)m.WParam;
-            bool isCursorKey = IsDhtmlFocused && IsChildlistMode &&
+            bool isBlockedKey = IsDhtmlFocused && IsChildlistMode &&
                 (keyCode < VK_END || keyCode > VK_DOWN) && keyCode != VK_APPS && keyCode != VK_ESCAPE;
             
             switch (m.Msg)
@@ -82,7 +82,7 @@ namespace Squirrel
                     {
                         m_isControlPressed = true;
                     }
-                    else if (isCursorKey)
+                    else if (isBlockedKey)
                     {
                         return true;
                     }
@@ -100,7 +100,7 @@ namespace Squirrel
                     {
                         m_isControlPressed = false;
                     }
-                    else if (isCursorKey)
+                    else if (isBlockedKey)
                     {
                         return true;
                     }

@@ -75,8 +75,7 @@ namespace Squirrel
         /// </summary>
         public static string RemoveTagEvaluator(Match m)
         {
-            string strResult = m.Value;
-            strResult = m.Groups[1].Value;
+            string strResult = m.Groups[1].Value;
 
             return strResult;
         }
@@ -87,8 +86,7 @@ namespace Squirrel
         /// </summary>
         public static string DivEvaluator(Match m)
         {
-            string strResult = m.Value;
-            strResult = "<p";
+            string strResult = "<p";
             if (m.Groups[1].Value.Length > 0)
                 strResult += " " + m.Groups[1].Value;
             strResult += ">" + m.Groups[2].Value + "</p>";
@@ -168,8 +166,7 @@ namespace Squirrel
         public static string Spec2SpaceEvaluator(Match m)
         {
             string strResult = m.Value;
-            string space = ""+(char) 32;
-            strResult = Regex.Replace(strResult, "&nbsp;", space);
+            strResult = Regex.Replace(strResult, "&nbsp;", " ");
             return strResult;
         }
 
@@ -178,16 +175,14 @@ namespace Squirrel
         /// </summary>
         public static string LowercaseEvaluator(Match m)
         {
-            string strResult = m.Groups[1].Value;
-            strResult = '<' + m.Groups[1].Value.ToLower() + m.Groups[2].Value + '>';
+            string strResult = '<' + m.Groups[1].Value.ToLower() + m.Groups[2].Value + '>';
             return strResult;
         }
 
         public static string ImgTolowerEvaluator(Match m)
         {
             string strResult = m.Value;
-            string[] arr = null;
-            arr = strResult.Split('=');
+            string[] arr = strResult.Split('=');
             if (arr != null || arr.Length == 2)
             {
                 if (arr[0].ToLower().Trim() == "alt")
@@ -568,8 +563,7 @@ namespace Squirrel
 
         public static string TBodyEvaluator(Match m)
         {
-            string str = m.Groups[1].Value;
-            return str;
+            return m.Groups[1].Value;
         }
 
         public static string TextTagsEvaluator(Match m)
@@ -582,13 +576,11 @@ namespace Squirrel
 
         public static string SwapTagsEvaluator(Match m)
         {
-            string str = m.Groups[2].Value + m.Groups[1].Value;
-            return str;
+            return m.Groups[2].Value + m.Groups[1].Value;
         }
 
         public static string TagSpaceRemoveEvaluator(Match m)
         {
-            string str = m.Value;
             return "><";
         }
 

@@ -365,10 +365,10 @@ namespace Squirrel
                 return;
             }
             string html = "";
-            using (StreamReader s5r = new StreamReader(td.TemplatePath))
+            using (StreamReader sr = new StreamReader(td.TemplatePath))
             {
-                html = s5r.ReadToEnd();
-                s5r.Close();
+                html = sr.ReadToEnd();
+                sr.Close();
             }
 
             html = html.Replace("<!-- file -->", "Here is file going...");
@@ -378,11 +378,11 @@ namespace Squirrel
             // The base tag is inserted right after the opening html tag, with or without
             // attributes, so relative links resolve against the template's folder. Without an html
             // tag, no base is added.
-            Match match2 = Regex.Match(html, "<html([^>]+)*>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-            if (match2.Success)
+            Match match = Regex.Match(html, "<html([^>]+)*>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            if (match.Success)
             {
-                int index = html.IndexOf(match2.Value);
-                int length = match2.Value.Length;
+                int index = html.IndexOf(match.Value);
+                int length = match.Value.Length;
                 html =
                     html.Substring(0, index + length) +
                     "<base href=\"" + baseFolder + "\">" +

@@ -5,9 +5,9 @@ using System.Windows.Forms;
 
 namespace Squirrel
 {
-    /// <subproject>
+    /// <summary>
     /// 	Application window for editing properties of a single template.
-    /// </subproject>
+    /// </summary>
     public partial class TemplatePropertiesForm : Form
     {
         /// <summary>

@@ -87,11 +87,7 @@ namespace Squirrel {
 
 
     private static int getTotalFilesCount() {
-      int cnt1 = m_svnFilesToAdd.Count;
-      int cnt2 = m_svnImgsToAdd.Count;
-      int cnt3 = m_svnFilesToDel.Count;
-      int cnt = cnt1 + cnt2 + cnt3;
-      return cnt;
+      return m_svnFilesToAdd.Count + m_svnImgsToAdd.Count + m_svnFilesToDel.Count;
     }
 
     /// <summary>
@@ -115,14 +111,14 @@ namespace Squirrel {
           string svnPath = @"C:\Program Files\TortoiseSVN\bin\TortoiseProc.exe";
           if (!File.Exists(svnPath)) {
             // if TortoiseSVN installed not in Program Files folder
-            RegistryKey key1 = Registry.LocalMachine.OpenSubKey(@"software\classes\svn\shell\open\command");
-            if (key1 != null) {
-              string keyValue = (string)key1.GetValue(null);
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(@"software\classes\svn\shell\open\command");
+            if (key != null) {
+              string keyValue = (string)key.GetValue(null);
               int n = keyValue.IndexOf(".exe");
               if (n > 0) {
                 svnPath = keyValue.Substring(0, n + 4);
               }
-              key1.Close();
+              key.Close();
             }
           }
           if (!File.Exists(svnPath)) {
@@ -302,8 +298,7 @@ namespace Squirrel {
     /// </summary>
     /// <param name="cl">Color object</param>
     /// <returns>Color in HTML format (#RRGGBB)</returns>
-    static public string setColor(Color cl) {
-      string s = "#000000";
+    static public string colorToHtml(Color cl) {
       // Each channel is padded to two hex digits. For example R=10, G=0, B=255 gives "#0a00ff", in
       // lower case.
       string sr = Convert.ToString(cl.R, 16);
@@ -318,8 +313,7 @@ namespace Squirrel {
       if (sb.Length == 1) {
         sb = "0" + sb;
       }
-      s = "#" + sr + sg + sb;
-      return s;
+      return "#" + sr + sg + sb;
     }
 
     /// <summary>
@@ -327,7 +321,7 @@ namespace Squirrel {
     /// </summary>
     /// <param name="aColorStr">Color in HTML format (#RRGGBB)</param>
     /// <returns>Color object</returns>
-    static public Color getColor(string aColorStr) {
+    static public Color htmlToColor(string aColorStr) {
       // A short string is padded with zeros on the right. "#FF" becomes "FF0000", which is red.
       // Characters past the sixth are ignored, and a non-hex digit throws FormatException.
       aColorStr = aColorStr.Trim('#');
@@ -346,7 +340,6 @@ namespace Squirrel {
     /// comparison is case-sensitive.
     /// </summary>
     public static string MakeRelPath(string folderBase, string filePath) {
-      string s = "";
       folderBase = folderBase.Replace('/', '\\');
       filePath = filePath.Replace('/', '\\');
       if (!folderBase.EndsWith("\\")) {
@@ -374,8 +367,7 @@ namespace Squirrel {
         s3 += "..\\";
       }
 
-      s = s3 + filePath;
-      return s;
+      return s3 + filePath;
     }
 
 
@@ -391,7 +383,6 @@ namespace Squirrel {
       }
 
       string destPath = Path.GetDirectoryName(baseFileAbsPath).Replace('/', '\\');
-      string destFileName = Path.GetFileName(baseFileAbsPath);
       string relFolder = Path.GetDirectoryName(relPath).Replace('/', '\\');
       string relFileName = Path.GetFileName(relPath);
       int n;
