@@ -986,18 +986,17 @@ namespace Squirrel
        toolStripButtonDel.Enabled = deleteNodeToolStripMenuItem.Enabled = bNotRoot;
        toolStripButtonEdit.Enabled = editNodeToolStripMenuItem.Enabled = bNotRoot;
        toolStripButtonNodeUp.Enabled = moveUpToolStripMenuItem.Enabled = menuTreeContextMenu.Items[4].Enabled = (index > 0);
-       // The variable is reused here to mean "can move down": false for the first root, and for a
-       // child only when it is not the last one.
-       bNotRoot = true;
+       // A node can move down unless it is the first root, or a child that is the last one.
+       bool bCanMoveDown = true;
        if(selNode == menuTreeView.Nodes[0])
        {
-         bNotRoot = false;
+         bCanMoveDown = false;
        }
        if(selNode.Parent != null)
        {
-         bNotRoot = selNode.Index < selNode.Parent.Nodes.Count-1;
+         bCanMoveDown = selNode.Index < selNode.Parent.Nodes.Count-1;
        }
-       toolStripButtonNodeDown.Enabled = moveDownToolStripMenuItem.Enabled = menuTreeContextMenu.Items[5].Enabled = bNotRoot;
+       toolStripButtonNodeDown.Enabled = moveDownToolStripMenuItem.Enabled = menuTreeContextMenu.Items[5].Enabled = bCanMoveDown;
        menuTreeContextMenu.Items[7].Enabled = sortSubnodesToolStripMenuItem.Enabled = bMoreSub;
        menuTreeContextMenu.Items[8].Enabled = expandSubnodesToolStripMenuItem.Enabled = bWithSub;
        menuTreeContextMenu.Items[9].Enabled = collapseSubnodesToolStripMenuItem.Enabled = bWithSub;

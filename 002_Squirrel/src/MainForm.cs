@@ -476,11 +476,10 @@ namespace Squirrel {
         if (nodeTitle != null) {
           title = nodeTitle.InnerText;
         }
-        // This variable is reused for the samplecode node. A sample without title or code keeps an
-        // empty string.
-        nodeTitle = sample.SelectSingleNode("samplecode");
-        if (nodeTitle != null) {
-          code = nodeTitle.InnerText;
+        // A sample without title or code keeps an empty string.
+        XmlNode nodeCode = sample.SelectSingleNode("samplecode");
+        if (nodeCode != null) {
+          code = nodeCode.InnerText;
         }
         m_Samples.Add(new Sample(lang, title, code));
         if (samplesNode != null) {
