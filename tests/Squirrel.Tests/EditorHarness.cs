@@ -30,7 +30,7 @@ static class EditorHarness
     // A fresh documentation folder holding the sample documentation and templates.
     public static string MakeDocFolder()
     {
-        string samples = Path.Combine(Root, "002_Squirrel", "Samples");
+        string samples = Path.Combine(Root, "Squirrel", "Samples");
         string dir = Path.Combine(Path.GetTempPath(), "squirrel-doc-" + Guid.NewGuid().ToString("N"));
         foreach (string f in Directory.GetFiles(samples, "*", SearchOption.AllDirectories))
         {
